@@ -1,0 +1,8 @@
+/// <summary>
+/// The mouse axis that Helper.GetMouseAxis reads.
+/// </summary>
+public enum MouseAxis
+{
+	x,
+	y
+}

@@ -1,0 +1,6 @@
+public static class Tools
+{
+	public static void TranslateText()
+	{
+	}
+}
