@@ -10,8 +10,16 @@ public static class Escena
 {
     public static readonly string Raiz = BuscarRaiz();
 
+    private static readonly string Preferencias = Path.Combine(Path.GetTempPath(), "fuentes-tests-" + System.Environment.ProcessId);
+
+    /// <summary>Also starts each test with no PlayerPrefs, in a folder of its own.</summary>
     public static void Nueva()
     {
+        if (Directory.Exists(Preferencias))
+        {
+            Directory.Delete(Preferencias, true);
+        }
+        Host.persistentDataPath = Preferencias;
         Host.Reset();
         Host.workingFolder = Raiz;
     }
