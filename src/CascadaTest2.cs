@@ -296,6 +296,7 @@ public class CascadaTest2 : MonoBehaviour
         // last probe, the one at the ground's depth.
         doCheckSuelo();
 
+        esferaSalida.SetActive(true);
         esferaSalida.transform.localPosition = new Vector3(varx_esfera, vary_esfera, varz_esfera);
 
     }

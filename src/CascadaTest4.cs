@@ -29,6 +29,8 @@ public class CascadaTest4 : MonoBehaviour
     private float var_x;
     private float var_z;
     private float var_rota;
+    private float distancia_x;
+    private float distancia_z = -20f;
 
     private Vector3 vector2;
 
@@ -47,6 +49,8 @@ public class CascadaTest4 : MonoBehaviour
         if (cascada1)
         {
 
+            distancia_x = -20f;
+            distancia_z = 0f;
             var_x = -3.13f;
             var_z = 0f;
             var_rota = 90f;
@@ -56,6 +60,7 @@ public class CascadaTest4 : MonoBehaviour
         if (cascada2)
         {
 
+            distancia_z = 20f;
             var_x = 0f;
             var_z = 3.13f;
             var_rota = 180f;
@@ -64,6 +69,8 @@ public class CascadaTest4 : MonoBehaviour
         }
         if (cascada3)
         {
+            distancia_x = 20f;
+            distancia_z = 0f;
             var_x = 3.13f;
             var_z = 0f;
             var_rota = 270f;
@@ -192,9 +199,8 @@ public class CascadaTest4 : MonoBehaviour
 
     public bool CheckCollision(float distan_y)
     {
-        // Unlike the edge flags, the probe is always 20 units toward -z, whichever edge the piece
-        // is on.
-        vector2 = new Vector3(transform.position.x, transform.position.y - distan_y, transform.position.z - 20f);
+        // The probe is 20 units out on the side chosen by the edge flags (-z when none is set).
+        vector2 = new Vector3(transform.position.x + distancia_x, transform.position.y - distan_y, transform.position.z + distancia_z);
         esferita.transform.position = vector2;
         bool collisionCatch = Physics.CheckSphere(vector2, sphereRadius, mascaraSuelo);
         return collisionCatch;

@@ -50,7 +50,7 @@ public class FuenteCubeta : MonoBehaviour {
 
 	public string tagName;
 	/// <summary>
-	/// Colour index passed to each CascadaTest: 0 for a "color1" object, 1 for any other tag.
+	/// Colour index passed to each CascadaTest: 1 for a "color1" object, 2 for any other tag.
 	/// </summary>
 	int color;
 	public Material materialAmarillo;
@@ -102,13 +102,13 @@ public class FuenteCubeta : MonoBehaviour {
 				{
 					prefabAgua = prefabAgua1;
 					prefabFuente = prefabFuente1;
-					color = 0;
+					color = 1;
 				}
 				else
 				{
 					prefabAgua = prefabAgua2;
 					prefabFuente = prefabFuente2;
-					color = 1;
+					color = 2;
 				}
 
 				// hayOrigen 0 means no source currently holds the shared controller.
