@@ -1069,6 +1069,7 @@ public class FuenteTest3 : MonoBehaviour
     {
         if (triggered)
         {
+            doTratarColores(); doTratarDirecciones();
             if (creaAgua)
             {
                 float posY = 3.28f; float tcaY = 2.8f; float tcaZ = 3.09f; float rotar = 2f; float pos = 14.8f; float scaleX = 3f;

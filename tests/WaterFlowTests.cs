@@ -64,7 +64,7 @@ public class WaterFlowTests
 	}
 
 	/// <summary>A basin or inlet: trigger collider and script, built hidden and shown once wired, as a loaded scene.</summary>
-	static MonoBehaviour Cubeta(Type tipo, AguasControl control, Vector3 pos, int origen, Action<MonoBehaviour> piezas)
+	static MonoBehaviour Cubeta(Type tipo, GameObject aguas, Vector3 pos, int origen, Action<MonoBehaviour> piezas)
 	{
 		GameObject go = new GameObject(tipo.Name);
 		go.SetActive(false);
@@ -73,7 +73,7 @@ public class WaterFlowTests
 		trigger.isTrigger = true;
 		trigger.size = new Vector3(4f, 4f, 4f);
 		MonoBehaviour script = Agregar(go, tipo);
-		Poner(script, "Aguas", control == null ? null : control.gameObject);
+		Poner(script, "Aguas", aguas);
 		Poner(script, "origen", origen);
 		Poner(script, "espera", Espera);
 		Poner(script, "colorCubeta", 1);
@@ -150,7 +150,7 @@ public class WaterFlowTests
 	{
 		Escena.Nueva();
 		AguasControl control = Aguas();
-		MonoBehaviour cubeta = Cubeta(tipo, control, Vector3.zero, 1, ConCascada);
+		MonoBehaviour cubeta = Cubeta(tipo, control.gameObject, Vector3.zero, 1, ConCascada);
 		CascadaTest cascada = Campo<GameObject>(cubeta, "Cascada1").GetComponent<CascadaTest>();
 		GameObject esfera = Campo<GameObject>(cubeta, "esfera1");
 		Suelo(new Vector3(-20f, -16f, 0f));
@@ -188,7 +188,7 @@ public class WaterFlowTests
 		Escena.Nueva();
 		AguasControl control = Aguas();
 		CascadaTest1 losa = null;
-		MonoBehaviour cubeta = Cubeta(typeof(FuenteCubeta2), control, Vector3.zero, 2, m =>
+		MonoBehaviour cubeta = Cubeta(typeof(FuenteCubeta2), control.gameObject, Vector3.zero, 2, m =>
 		{
 			Poner(m, "esf5", true);
 			losa = (CascadaTest1)Cascada(typeof(CascadaTest1), m.transform, Vector3.zero, 0);
@@ -248,8 +248,8 @@ public class WaterFlowTests
 		Escena.Nueva();
 		AguasControl control = Aguas();
 		Vector3 lugar2 = new Vector3(100f, 0f, 0f);
-		MonoBehaviour primera = Cubeta(typeof(FuenteCubeta), control, Vector3.zero, 1, ConCascada);
-		MonoBehaviour segunda = Cubeta(typeof(FuenteCubeta), control, lugar2, 3, ConCascada);
+		MonoBehaviour primera = Cubeta(typeof(FuenteCubeta), control.gameObject, Vector3.zero, 1, ConCascada);
+		MonoBehaviour segunda = Cubeta(typeof(FuenteCubeta), control.gameObject, lugar2, 3, ConCascada);
 		GameObject bola1 = Bola("color1"), bola2 = Bola("color2");
 		Host.Frame();
 		bola1.transform.position = Vector3.zero;
@@ -279,7 +279,7 @@ public class WaterFlowTests
 	public void CubetaDeDosColoresPasaElColorDosASuCascadaConOtraEtiqueta()
 	{
 		Escena.Nueva();
-		MonoBehaviour cubeta = Cubeta(typeof(FuenteCubeta), Aguas(), Vector3.zero, 1, ConCascada);
+		MonoBehaviour cubeta = Cubeta(typeof(FuenteCubeta), Aguas().gameObject, Vector3.zero, 1, ConCascada);
 		CascadaTest cascada = Campo<GameObject>(cubeta, "Cascada1").GetComponent<CascadaTest>();
 		Suelo(new Vector3(-20f, -16f, 0f));
 		GameObject bola = Bola("color2");
@@ -300,7 +300,7 @@ public class WaterFlowTests
 	{
 		Escena.Nueva();
 		AguasControl control = Aguas();
-		MonoBehaviour cubeta = Cubeta(typeof(FuenteCubetaA), control, Vector3.zero, 4, m => Poner(m, "colorCubeta", 2));
+		MonoBehaviour cubeta = Cubeta(typeof(FuenteCubetaA), control.gameObject, Vector3.zero, 4, m => Poner(m, "colorCubeta", 2));
 		GameObject amarilla = Bola("color1"), roja = Bola("color2");
 		Host.Frame();
 
@@ -509,13 +509,16 @@ public class WaterFlowTests
 		Assert.Same(otro, tres.rend.material);
 	}
 
-	[Fact]
-	public void EntradaDePiezaDaVelocidadAlCanalQueSeDesplaza()
+	[Theory]
+	[InlineData(typeof(FuenteTest1), typeof(AguasControl))]
+	[InlineData(typeof(FuenteTest3), typeof(AguasControl3))]
+	public void EntradaDePiezaDaVelocidadAlCanalQueSeDesplaza(Type tipo, Type controlador)
 	{
 		Escena.Nueva();
-		AguasControl control = Aguas();
+		GameObject aguas = new GameObject("Aguas");
+		Agregar(aguas, controlador);
 		scrollTest1 canal = null;
-		FuenteTest1 entrada = (FuenteTest1)Cubeta(typeof(FuenteTest1), control, Vector3.zero, 1, m =>
+		MonoBehaviour entrada = Cubeta(tipo, aguas, Vector3.zero, 1, m =>
 		{
 			GameObject plano = Hijo("plano1", m.transform, false);
 			canal = plano.AddComponent<scrollTest1>();
@@ -529,11 +532,11 @@ public class WaterFlowTests
 
 		bola.transform.position = Vector3.zero;
 		Host.Frames(30);
-		Assert.True(entrada.plano1.activeSelf);
+		Assert.True(canal.gameObject.activeSelf);
 		Assert.Equal(0.8f, canal.scrollSpeed_X);
 		Assert.Equal(0f, canal.scrollSpeed_Y);
 		Material agua = canal.rend.material;
-		Assert.Same(entrada.materialColor3_1, agua);
+		Assert.Same(Campo<Material>(entrada, "materialColor3_1"), agua);
 		Assert.Equal(0.5f + Time.time * 0.8f, agua.mainTextureOffset.x, 3);
 		Assert.Empty(Host.errors);
 	}
