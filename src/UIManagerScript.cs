@@ -11,4 +11,14 @@ public class UIManagerScript : MonoBehaviour
 	public static bool giroIzda;
 
 	public static int sonidoFuen = 1;
+
+	public void RotacionDerecha()
+	{
+		giroDerecha = true;
+	}
+
+	public void RotacionIzquierda()
+	{
+		giroIzda = true;
+	}
 }
