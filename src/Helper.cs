@@ -18,7 +18,7 @@ public static class Helper
 	{
 		if (Time.time != ultimoTiempo)
 		{
-			bool seguido = ultimoTiempo >= 0f && Time.time - ultimoTiempo <= Time.deltaTime * 1.5f;
+			bool seguido = Time.time > ultimoTiempo && Time.time - ultimoTiempo <= Time.deltaTime * 1.5f;
 			movimiento = seguido ? Input.mousePosition - ultimaPosicion : Vector3.zero;
 			ultimaPosicion = Input.mousePosition;
 			ultimoTiempo = Time.time;

@@ -54,7 +54,7 @@ public class DragAndViewTests
     /// <summary>Where a point of the board (or just above it) shows on the screen of the camera above the middle.</summary>
     static Vector3 Pantalla(Vector3 punto)
     {
-        float pixelesPorUnidad = (Host.screenHeight / 2f) / ((AlturaCamara - punto.y) * Mathf.Tan(30f * Mathf.Deg2Rad));
+        float pixelesPorUnidad = (Host.screenHeight / 2f) / ((AlturaCamara - punto.y) * (float)Math.Tan(Math.PI / 6));
         return new Vector3(Host.screenWidth / 2f + (punto.x - CentroTablero.x) * pixelesPorUnidad,
             Host.screenHeight / 2f + (punto.z - CentroTablero.z) * pixelesPorUnidad, 0f);
     }
@@ -122,7 +122,14 @@ public class DragAndViewTests
 
     static void Cerca(Vector3 esperado, Vector3 real, float margen = 0.5f)
     {
-        Assert.True(Vector3.Distance(esperado, real) < margen, $"expected {esperado}, got {real}");
+        Assert.True((esperado - real).magnitude < margen, $"expected {esperado}, got {real}");
+    }
+
+    /// <summary>The yaw between -180 and 180.</summary>
+    static float Guinada(Transform objeto)
+    {
+        float y = objeto.eulerAngles.y;
+        return y > 180f ? y - 360f : y;
     }
 
     [Fact]
@@ -239,7 +246,7 @@ public class DragAndViewTests
         ui.RotacionIzquierda();
         Host.Frames(100);
         Assert.False(UIManagerScript.giroIzda);
-        Assert.Equal(0f, Mathf.DeltaAngle(tablero.transform.eulerAngles.y, 0f), 1);
+        Assert.Equal(0f, Guinada(tablero.transform), 1);
     }
 
     [Fact]
@@ -290,6 +297,7 @@ public class DragAndViewTests
             manejador.multiplicador = 1f;
             manejador.smoothSpeed = 5f;
             manejador.permitidoGiro1 = true;
+            manejador.flickType = SwipeHandler3.FlickType.MoveOne;
         }
         else
         {
@@ -297,6 +305,7 @@ public class DragAndViewTests
             manejador.EsferaCamera = soporte;
             manejador.multiplicador = 1f;
             manejador.smoothSpeed = 5f;
+            manejador.flickType = SwipeHandler2.FlickType.MoveOne;
         }
         Host.Frame();
         return soporte;
@@ -305,7 +314,7 @@ public class DragAndViewTests
     /// <summary>One finger: down at inicio, moved halfway, lifted at fin, one frame each, then 200 frames without touches.</summary>
     static void Deslizar(Vector2 inicio, Vector2 fin)
     {
-        Vector2[] posiciones = { inicio, (inicio + fin) / 2f, fin };
+        Vector2[] posiciones = { inicio, new Vector2((inicio.x + fin.x) / 2f, (inicio.y + fin.y) / 2f), fin };
         TouchPhase[] fases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended };
         for (int i = 0; i < 3; i++)
         {
@@ -331,21 +340,20 @@ public class DragAndViewTests
         Deslizar(new Vector2(400f, 500f), new Vector2(700f, 500f));
         Assert.Equal(90f, soporte.eulerAngles.y, 1);
         Deslizar(new Vector2(400f, 500f), new Vector2(100f, 500f));
-        Assert.Equal(0f, Mathf.DeltaAngle(soporte.eulerAngles.y, 0f), 1);
+        Assert.Equal(0f, Guinada(soporte), 1);
     }
 
     [Theory]
-    [InlineData(false, true)]
-    [InlineData(true, false)]
-    public void SwipeHandler2_NoGiraFueraDeEntradaNiMientrasSeMueveUnBloque(bool bloqueMoviendose, bool enEntrada)
+    [InlineData(true, 500f)]
+    [InlineData(false, 20f)]
+    public void SwipeHandler2_NoGiraMientrasSeMueveUnBloqueNiFueraDeEntrada(bool bloqueMoviendose, float alturaDelDedo)
     {
         Escena.Nueva();
         ReiniciarEstaticos();
         Transform soporte = SoporteDeCamara(false);
         MoveBloque.MoviendoBloque = bloqueMoviendose;
 
-        Vector2 inicio = new Vector2(400f, enEntrada ? 500f : 20f);
-        Deslizar(inicio, inicio + new Vector2(300f, 0f));
+        Deslizar(new Vector2(400f, alturaDelDedo), new Vector2(700f, alturaDelDedo));
         Assert.Equal(0f, soporte.eulerAngles.y);
     }
 
@@ -358,6 +366,6 @@ public class DragAndViewTests
 
         // From the lower right quarter, right and down: the rig follows the finger, then eases back.
         Deslizar(new Vector2(600f, 300f), new Vector2(900f, 200f));
-        Assert.Equal(0f, Mathf.DeltaAngle(soporte.eulerAngles.y, 0f), 1);
+        Assert.Equal(0f, Guinada(soporte), 1);
     }
 }
