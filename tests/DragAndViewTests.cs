@@ -173,7 +173,7 @@ public class DragAndViewTests
     }
 
     [Fact]
-    public void MoveBloque_SubeElBloqueSobreUnaPilaVecinaYLaGuiaSobreUnBloqueDeLaCelda()
+    public void MoveBloque_SubeElBloqueAlPasarJuntoAUnaPila()
     {
         Escena.Nueva();
         ReiniciarEstaticos();
