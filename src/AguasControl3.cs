@@ -15,7 +15,7 @@ public class AguasControl3 : MonoBehaviour
 	/// </summary>
 	public void doBuscarOrigen()
 	{
-		if (!doEntregarAgua(transform.root))
+		if (!doEntregarAgua(transform.parent))
 		{
 			hayOrigen = 0;
 		}

@@ -17,7 +17,7 @@ public class AguasControlB : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		if (hayOrigen == 9 && !doEntregarAgua(transform.root))
+		if (hayOrigen == 9 && !doEntregarAgua(transform.parent))
 		{
 			hayOrigen = 0;
 		}
