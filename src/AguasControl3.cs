@@ -10,8 +10,8 @@ public class AguasControl3 : MonoBehaviour
 
 	/// <summary>
 	/// Called by the source inlet as it leaves, after it set hayOrigen 9: the water goes to another
-	/// inlet of the piece (a FuenteTest3 whose Aguas is this object) that still holds an object and
-	/// lets its colour in, or is freed (0) when none takes it.
+	/// inlet of the piece (a FuenteTest3 under this object's parent whose Aguas is this object) that
+	/// still holds an object and lets its colour in, or is freed (0) when none takes it.
 	/// </summary>
 	public void doBuscarOrigen()
 	{

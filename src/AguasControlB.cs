@@ -12,8 +12,9 @@ public class AguasControlB : MonoBehaviour
 
 	/// <summary>
 	/// A basin that loses the water sets colorCubeta and hayOrigen 9 and calls nothing, so the water
-	/// is handed on here: to another basin of the piece (a FuenteCubetaB or FuenteCubetaC whose Aguas
-	/// is this object) that still holds an object, or freed (0) when none takes it.
+	/// is handed on here: to another basin of the piece (a FuenteCubetaB or FuenteCubetaC under this
+	/// object's parent whose Aguas is this object) that still holds an object, in the colour of
+	/// colorCubeta, or freed (0) when none takes it.
 	/// </summary>
 	void Update()
 	{

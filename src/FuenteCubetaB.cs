@@ -310,7 +310,7 @@ public class FuenteCubetaB : MonoBehaviour {
 			Destroy (Agua2);
 			// The counters are decremented only under chequearFuentes, matching the increment in
 			// doInstanciarAgua; the sound stops once no counted fountain remains.
-			if (ControladorJuego.chequearFuentes) {
+			if (ControladorJuego.chequearFuentes && tipoFuente!=3) {
 				ControladorJuego.numFuentes--;
 				ControladorJuego.numFuentesSon--;
 			}

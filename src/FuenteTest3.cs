@@ -488,7 +488,7 @@ public class FuenteTest3 : MonoBehaviour
                 planoCentro1.SetActive(false);
 
              
-                if (ControladorJuego.chequearFuentes)
+                if (ControladorJuego.chequearFuentes && tipoPieza >= 2)
                 {
 
                     // These decrements must stay paired with the increments in doInstanciarFuente,

@@ -117,7 +117,7 @@ public class WaterInletTests
         GameObject objeto = new GameObject("Objeto " + tag);
         objeto.layer = LayerMask.NameToLayer("Objeto");
         objeto.tag = tag;
-        objeto.AddComponent<BoxCollider>().size = Vector3.one;
+        objeto.AddComponent<BoxCollider>().size = new Vector3(1, 1, 1);
         objeto.transform.position = posicion;
         return objeto;
     }
