@@ -177,7 +177,7 @@ public class DragAndViewTests
     {
         Escena.Nueva();
         ReiniciarEstaticos();
-        MoveBloque mover = EscenaDeArrastre(out Transform bloque, out GameObject esferas);
+        EscenaDeArrastre(out Transform bloque, out _);
         // A stack 40 high on cell (40, 0) beside the landing cell (20, 0).
         Caja("Pila", new Vector3(40f, 20f, 0f), new Vector3(20f, 40f, 20f), LayerMask.NameToLayer("bloque"));
 
@@ -192,7 +192,7 @@ public class DragAndViewTests
     {
         Escena.Nueva();
         ReiniciarEstaticos();
-        MoveBloque mover = EscenaDeArrastre(out Transform bloque, out GameObject esferas);
+        MoveBloque mover = EscenaDeArrastre(out Transform bloque, out _);
         Caja("CeldaSuelo1", new Vector3(40f, 0f, 40f), new Vector3(20f, 2f, 20f), LayerMask.NameToLayer("Suelo1")).tag = "Map";
 
         ArrastrarHasta(new Vector3(20f, 0f, 20f), 60);
