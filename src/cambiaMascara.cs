@@ -1,3 +1,6 @@
-public class cambiaMascara : ControlPieza
+/// <summary>
+/// Designer lateral brick: ControlFijo dresses its fixed and texture marks.
+/// </summary>
+public class cambiaMascara : ControlFijo
 {
 }
