@@ -42,6 +42,7 @@ public class playground : MonoBehaviour {
 					// Only this component is destroyed, so the object stays where it was dropped
 					// and stops following the pointer.
 					Destroy (this);
+					return;
 				}
 				if (Input.GetMouseButtonUp (1)) {
 					Destroy (this.gameObject);

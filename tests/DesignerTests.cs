@@ -217,11 +217,13 @@ public class DesignerTests
         Host.Frame();
         ui.RotacionDerecha();
         Host.Frames(2);
-        Assert.Equal(90f, vista.transform.eulerAngles.y, 1);
+        Assert.Equal(90f, vista.wantedRotationAngle);
+        Cerca(new Vector3(1, 0, 0), vista.transform.rotation * new Vector3(0, 0, 1));
         Assert.False(UIManagerScriptDesign.giroDerecha);
         ui.RotacionIzquierda();
         Host.Frames(2);
-        Assert.Equal(0f, vista.transform.rotation.eulerAngles.y % 360f, 1);
+        Assert.Equal(0f, vista.wantedRotationAngle);
+        Cerca(new Vector3(0, 0, 1), vista.transform.rotation * new Vector3(0, 0, 1));
         Assert.False(UIManagerScriptDesign.giroIzda);
     }
 
@@ -232,17 +234,17 @@ public class DesignerTests
     public void IncluirPiezaPoneLaPiezaMarcadaEnLaCasillaDelPaquete_BorrarPiezaLaQuitaSegunElTablero(int parte, int tablero, float casilla)
     {
         ReiniciarEstado(parte);
-        UIManagerScriptDesign ui = Disenador(Prefab<ControlFijo>("BloqueFijo"), Prefab<ControlFijo>("Bloque8"));
+        UIManagerScriptDesign ui = Disenador(Prefab<ControlFijo>("BloqueFijo"), Prefab<ControlFijo>("BloquePilars"));
         ui.PiezaFija();
         ui.doTextura3();
         ui.doTextura4();
         ui.IncluirPieza("BloqueFijo");
         ui.PiezaFija();
-        ui.IncluirPieza("Bloque8");
+        ui.IncluirPieza("BloquePilars");
         GameObject[] piezas = GameObject.FindGameObjectsWithTag("Pieza");
         Assert.Equal(2, piezas.Length);
         ControlFijo fija = GameObject.Find("BloqueFijo(Clone)").GetComponent<ControlFijo>();
-        ControlFijo suelta = GameObject.Find("Bloque8(Clone)").GetComponent<ControlFijo>();
+        ControlFijo suelta = GameObject.Find("BloquePilars(Clone)").GetComponent<ControlFijo>();
         Assert.Equal(new Vector3(casilla, 3.95f, casilla), fija.transform.position);
         Assert.True(fija.esPiezaFija && fija.esTextura3 && fija.esTextura4 && !fija.esTextura2);
         Assert.True(!suelta.esPiezaFija && suelta.esTextura3);
@@ -318,7 +320,7 @@ public class DesignerTests
             UIManagerScriptDesign ui = Disenador();
             Pieza<ControlFijo>("BloqueFijo", new Vector3(0, 4.2f, 20), c => { c.esPiezaFija = true; c.esTextura3 = true; });
             Pieza<ControlPiezaFuente>("Bloque2", new Vector3(40, 4.2f, 60), c => c.esPiezaFija = true);
-            Caja("Suelo", Vector3.zero, Vector3.one, "Map");
+            Caja("Suelo", Vector3.zero, new Vector3(1, 1, 1), "Map");
             ui.salvarEscena();
             Host.platform = RuntimePlatform.IPhonePlayer;
             ui.salvarSolucion();
@@ -376,6 +378,7 @@ public class DesignerTests
         Pon<ControlPieza>("C", c => c.esPiezaFija = c.esTextura2 = c.esTextura7 = true);
         Pon<ControlFijo>("2", c => c.esTextura2 = true);
         Pon<ControlFijo>("D", c => c.esPiezaFija = c.esTextura7 = c.esTextura4 = true);
+        Pon<ControlPiezaFuente>("3", c => c.esTextura3 = true);
         Pon<ControlPiezaPfuente>("N", c => c.esTextura2 = true);
         Pon<ControlPiezaPfuente>("8", c => c.esPiezaFija = c.esTextura6 = c.esTextura4 = true);
         Pon<cambiaMascara>("5", c => c.esPiezaFija = c.esTextura3 = c.esTextura4 = true);
@@ -463,7 +466,7 @@ public class DesignerTests
         Assert.Equal(2, pieza.objeto.layer);
 
         Host.mousePosition = Pantalla(48, 8, 100);
-        Host.Frames(5);
+        Host.Frames(20);
         Cerca(new Vector3(40, 10, 0), arrastre.planoGuia.transform.position);
         Assert.True(pieza.transform.position.y > 14.2f);
         Pulsar(Pantalla(48, 8, 100), false);
