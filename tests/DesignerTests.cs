@@ -291,7 +291,7 @@ public class DesignerTests
         ui.PiezaFija();
         foreach (string nombre in new[] { "Bloque1", "PiedraFuente5", "LadrilloLat", "CubFuenteGB1", "CubFuenteGC1" }) ui.IncluirPieza(nombre);
         ui.PiezaFija();
-        ui.doTextura5();
+        ui.doTextura3();
         ui.IncluirPieza("Bloque1");
         Host.Frame();
 
@@ -304,7 +304,7 @@ public class DesignerTests
             Assert.Equal("materialFijo", MaterialDe(c));
         }
         ControlPiezaFuente suelta = piezas[5].GetComponent<ControlPiezaFuente>();
-        Assert.True(!suelta.esPiezaFija && suelta.esTextura5);
+        Assert.True(!suelta.esPiezaFija && suelta.esTextura3);
         Assert.Equal("", MaterialDe(suelta));
         Assert.Empty(Host.errors);
     }
