@@ -88,6 +88,7 @@ public class MenuTests
     {
         UIManagerStoreScript tienda = Nuevo<UIManagerStoreScript>("UIManager");
         tienda.cajaError = new GameObject("cajaError");
+        tienda.cajaError.SetActive(false);
         tienda.botonbuy1 = Boton(); tienda.botonbuy2 = Boton(); tienda.botonbuy3 = Boton(); tienda.botonbuy4 = Boton();
         tienda.botonbuy5 = Boton(); tienda.botonbuy6 = Boton(); tienda.botonbuy7 = Boton();
         tienda.botonTestbuy1 = Boton(); tienda.botonTestbuy2 = Boton(); tienda.botonTestbuy3 = Boton(); tienda.botonTestbuy4 = Boton();
@@ -144,10 +145,12 @@ public class MenuTests
         PlayerPrefs.SetFloat("Conf_sound", 0.6f);
         Musica0();
         UIManagerOptScript ajustes = Ajustes();
+        GameObject tienda = GameObject.Find("Canvas/Panel/PanelButtons2/Window/Store");
+        GameObject valorar = GameObject.Find("Canvas/Panel/PanelButtons2/Window/Rate");
         Host.Frame();
 
-        Assert.False(GameObject.Find("Canvas/Panel/PanelButtons2/Window/Store").activeSelf);
-        Assert.False(GameObject.Find("Canvas/Panel/PanelButtons2/Window/Rate").activeSelf);
+        Assert.False(tienda.activeSelf);
+        Assert.False(valorar.activeSelf);
         Assert.True(ajustes.BannerManager.activeSelf);
         Assert.Equal(0.4f, ajustes.volumen1.value);
         Assert.Equal(0.6f, ajustes.volumen2.value);
@@ -164,6 +167,7 @@ public class MenuTests
         Assert.Contains("play.google.com", Host.openedUrl);
         ajustes.botonBackDown();
         Assert.Equal("Portada", Application.loadedLevelName);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -176,6 +180,7 @@ public class MenuTests
         ajustes.BannerManager.SetActive(true);
         Host.Frame();
         Assert.False(ajustes.BannerManager.activeSelf);
+        Assert.Empty(Host.errors);
     }
 
     // ---------- 2. store, 3. purchases ----------
@@ -219,6 +224,7 @@ public class MenuTests
         Assert.False(tienda.cajaError.activeSelf);
         tienda.botonBackDown();
         Assert.Equal("Settings", Application.loadedLevelName);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -238,6 +244,7 @@ public class MenuTests
         Assert.False(Pulsable(tienda.botonbuy7));
         tienda.botonBackDown();
         Assert.Equal("Levely5_7x7", Application.loadedLevelName);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -267,6 +274,7 @@ public class MenuTests
         Assert.Equal(1, PlayerPrefs.GetInt("Master", 0));
         Assert.False(Pulsable(tienda.botonbuy3));
         Assert.False(Pulsable(tienda.botonbuy1));
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -277,7 +285,6 @@ public class MenuTests
         Musica0();
         UIManagerStoreScript tienda = Tienda();
         Purchaser compras = Comprador(tienda);
-        tienda.cajaError.SetActive(false);
         Host.Frame();
 
         compras.BuyNonConsumable1();
@@ -290,6 +297,7 @@ public class MenuTests
         tienda.botonCloseCajaDown();
         Assert.False(tienda.cajaError.activeSelf);
         Assert.True(Pulsable(tienda.botonbuy1));
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -308,6 +316,7 @@ public class MenuTests
         compras.BuyConsumable1();
         Assert.Equal("No products available for purchase! Check billing in device settings", compras.errorText1.text);
         Assert.Equal(3, PlayerPrefs.GetInt("NumSoluciones", 3));
+        Assert.Empty(Host.errors);
     }
 
     [Theory]
@@ -330,6 +339,7 @@ public class MenuTests
         Assert.Equal(PurchaseProcessingResult.Complete, resultado);
         Assert.Equal(valor, PlayerPrefs.GetInt(clave, 3));
         Assert.Equal(avisaALaTienda, UIManagerStoreScript.changed);
+        Assert.Empty(Host.errors);
     }
 
     // ---------- 4. level select and its panels ----------
@@ -369,6 +379,7 @@ public class MenuTests
             Assert.Equal(i <= 3, seleccion.cuadroActivo[i].activeSelf);
         }
         Assert.True(seleccion.managerRewarded.activeSelf);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -385,6 +396,7 @@ public class MenuTests
         Assert.False(seleccion.candados[7].activeSelf);
         Assert.True(seleccion.candados[8].activeSelf);
         Assert.False(seleccion.managerRewarded.activeSelf);
+        Assert.Empty(Host.errors);
     }
 
     static SwipeHandler1 Paneles()
@@ -427,6 +439,7 @@ public class MenuTests
         Host.Frames(100);
         Assert.Equal(4, UIManagerSelScript.ventana);
         Assert.Equal(-1200f, swipe.paneles.position.x, 1);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -446,6 +459,7 @@ public class MenuTests
         Host.Frames(100);
         Assert.Equal(2, UIManagerSelScript.ventana);
         Assert.Equal(-400f, swipe.paneles.position.x, 1);
+        Assert.Empty(Host.errors);
     }
 
     // ---------- 5. music and sounds ----------
@@ -476,6 +490,7 @@ public class MenuTests
         Host.Frame();
         Assert.True(primera == null);
         Assert.Null(GameObject.Find("Sound_1_Chill"));
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -486,6 +501,7 @@ public class MenuTests
         Host.Frame();
         Assert.Equal(0.3f, PlayerPrefs.GetFloat("Conf_music"));
         Assert.Equal(0.3f, Fuente("Sound_1_Chill").volume);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -515,21 +531,36 @@ public class MenuTests
         Host.Frame();
         Assert.True(primero == null);
         Assert.Null(GameObject.Find("Sound_1_Click"));
+        Assert.Empty(Host.errors);
     }
 
     // ---------- 6. ads ----------
+
+    /// <summary>The ad service's callbacks hooked by earlier tests' scenes are dropped, and the cached ads with them.</summary>
+    static InicializarInterstitialAdcolony AnunciosAdColony(int red, int redPremio)
+    {
+        foreach (string evento in new[] { "OnRequestInterstitial", "OnExpiring", "OnOpened", "OnClosed", "OnRewardGranted" })
+        {
+            typeof(AdColony.Ads).GetField(evento, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        InicializarInterstitialAdcolony._ad = null;
+        InicializarInterstitialAdcolony._ad1 = null;
+        InicializarInterstitialAdcolony.IsAdAvailable = false;
+        InicializarInterstitialAdcolony.IsAdAvailable0 = false;
+        InicializarInterstitialAdcolony.estadoInterstitial = 0;
+        InicializarInterstitialAdcolony.estadoRewarded = 0;
+        PlayerPrefs.SetInt("network", red);
+        PlayerPrefs.SetInt("rewnetwork", redPremio);
+        InicializarInterstitialAdcolony anuncios = Nuevo<InicializarInterstitialAdcolony>("Ads");
+        anuncios.label1 = Nuevo<Text>("label");
+        return anuncios;
+    }
 
     [Fact]
     public void AnunciosAdColony_CarganAmbosMuestranYRecuerdanElPremio()
     {
         Escena.Nueva();
-        PlayerPrefs.SetInt("network", 3);
-        PlayerPrefs.SetInt("rewnetwork", 4);
-        InicializarInterstitialAdcolony._ad = null;
-        InicializarInterstitialAdcolony._ad1 = null;
-        InicializarInterstitialAdcolony.IsAdAvailable0 = false;
-        InicializarInterstitialAdcolony anuncios = Nuevo<InicializarInterstitialAdcolony>("Ads");
-        anuncios.label1 = Nuevo<Text>("label");
+        InicializarInterstitialAdcolony anuncios = AnunciosAdColony(3, 4);
         Host.Frames(3);
         Assert.Equal(1, InicializarInterstitialAdcolony.estadoInterstitial);
         Assert.Equal(1, InicializarInterstitialAdcolony.estadoRewarded);
@@ -549,6 +580,27 @@ public class MenuTests
         Assert.Equal(4, InicializarInterstitialAdcolony.estadoRewarded);
         Host.Frames(2);
         Assert.Equal(1, InicializarInterstitialAdcolony.estadoRewarded);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AnunciosAdColony_UnAnuncioQueCaducaSeVuelveAPedir()
+    {
+        Escena.Nueva();
+        AnunciosAdColony(5, 0);
+        Host.Frames(3);
+        Assert.Equal(1, InicializarInterstitialAdcolony.estadoInterstitial);
+        Assert.Null(InicializarInterstitialAdcolony._ad1);
+        AdColony.InterstitialAd caducado = InicializarInterstitialAdcolony._ad;
+
+        AdColony.Ads.Expire(caducado);
+        Assert.Equal(3, InicializarInterstitialAdcolony.estadoInterstitial);
+        Assert.False(InicializarInterstitialAdcolony.IsAdAvailable);
+        Host.Frame();
+        Assert.Equal(1, InicializarInterstitialAdcolony.estadoInterstitial);
+        Assert.NotSame(caducado, InicializarInterstitialAdcolony._ad);
+        Assert.True(InicializarInterstitialAdcolony.IsAdAvailable);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -577,6 +629,7 @@ public class MenuTests
         EasyGoogleMobileAds.GetInterstitialManager().GetInterstitial().Show();
         Assert.Equal(2, InicializarInterstitial.estadoInterstitialAdmob);
         Assert.False(InicializarInterstitial.InterstitialLoaded);
+        Assert.Empty(Host.errors);
     }
 
     // ---------- 7. scene changes ----------
@@ -599,6 +652,7 @@ public class MenuTests
         Assert.True(fader != null);
         Host.Frames(110);
         Assert.True(fader == null);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -612,6 +666,7 @@ public class MenuTests
         Host.SetKey("return", false);
         Host.Frame();
         Assert.Equal("Store", Application.loadedLevelName);
+        Assert.Empty(Host.errors);
     }
 
     // ---------- 8. small UI scripts ----------
@@ -636,6 +691,7 @@ public class MenuTests
         Assert.Equal("46%", valor.GetComponent<Text>().text);
         Assert.True(caja.buttonCancel.activeSelf);
         Assert.True(caja.buttonOk.activeSelf);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -663,5 +719,6 @@ public class MenuTests
         Quaternion esperada = Quaternion.Euler(-3f, 5f, 0f);
         Quaternion giro = ventana.transform.localRotation;
         Assert.True(Math.Abs(giro.x - esperada.x) < 1e-3 && Math.Abs(giro.y - esperada.y) < 1e-3 && Math.Abs(giro.z - esperada.z) < 1e-3);
+        Assert.Empty(Host.errors);
     }
 }
