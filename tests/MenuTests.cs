@@ -128,8 +128,10 @@ public class MenuTests
         UnityPurchasing.billingAvailable = true;
     }
 
-    static PurchaseEventArgs Pagado(string producto, ProductType tipo)
+    /// <summary>A paid product, as only a test may hand to ProcessPurchase.</summary>
+    static PurchaseEventArgs Pagado(string producto)
     {
+        ProductType tipo = producto == Purchaser.kProductIDConsumable1 ? ProductType.Consumable : ProductType.NonConsumable;
         return new PurchaseEventArgs(new Product(new ProductDefinition(producto, tipo), "1"));
     }
 
@@ -269,7 +271,7 @@ public class MenuTests
         Assert.False(tienda.cajaError.activeSelf);
 
         // Only a paid product, handed over here by the test, grants the part; the store then locks it.
-        compras.ProcessPurchase(Pagado(Purchaser.kProductIDNonConsumable3, ProductType.NonConsumable));
+        compras.ProcessPurchase(Pagado(Purchaser.kProductIDNonConsumable3));
         Host.Frame();
         Assert.Equal(1, PlayerPrefs.GetInt("Master", 0));
         Assert.False(Pulsable(tienda.botonbuy3));
@@ -335,7 +337,7 @@ public class MenuTests
         Purchaser compras = Comprador(Tienda());
         Host.Frames(2);
 
-        PurchaseProcessingResult resultado = compras.ProcessPurchase(Pagado(producto, ProductType.NonConsumable));
+        PurchaseProcessingResult resultado = compras.ProcessPurchase(Pagado(producto));
         Assert.Equal(PurchaseProcessingResult.Complete, resultado);
         Assert.Equal(valor, PlayerPrefs.GetInt(clave, 3));
         Assert.Equal(avisaALaTienda, UIManagerStoreScript.changed);
