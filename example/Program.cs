@@ -35,7 +35,7 @@ public static class Program
         controlador.levelComplete.SetActive(false);
         controlador.levelComplete.AddComponent<LevelComplete>();
 
-        // The level's pieces as the designer's prefabs hold them (inactive, as prefabs are out of play).
+        // The level's pieces as the designer's prefabs hold them (prefab assets, out of the scene).
         SaveLoadManagerDesign cargador = new GameObject("SaveLoadManager").AddComponent<SaveLoadManagerDesign>();
         cargador.prefabPiezas = new[] { BloqueFijo(), Bloque8(), CubFuenteGB1() };
 
@@ -72,12 +72,11 @@ public static class Program
 
     static GameObject Prefab(string nombre)
     {
-        GameObject prefab = new GameObject(nombre);
-        prefab.SetActive(false);
+        GameObject prefab = Host.MakePrefab(new GameObject(nombre));
         prefab.tag = "Pieza";
         GameObject cubo = new GameObject("cubo");
         cubo.transform.parent = prefab.transform;
-        cubo.AddComponent<MeshRenderer>();
+        cubo.AddComponent<Renderer>();
         cubo.AddComponent<BoxCollider>().size = new Vector3(18f, 8f, 18f);
         cubo.layer = LayerMask.NameToLayer("bloque");
         return prefab;
@@ -95,8 +94,7 @@ public static class Program
     /// <summary>A movable straight piece open on sides 1 and 3, with its water control and MoveBloque.</summary>
     static GameObject Bloque8()
     {
-        GameObject agua = new GameObject("AguaControl");
-        agua.SetActive(false);
+        GameObject agua = Host.MakePrefab(new GameObject("AguaControl"));
         agua.AddComponent<AguasControl3>();
         agua.AddComponent<AguaControl>();
         for (int origen = 1; origen <= 4; origen++)

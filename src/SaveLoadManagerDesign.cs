@@ -132,7 +132,6 @@ public class SaveLoadManagerDesign : MonoBehaviour
                     {
                         prefabPieza1 = item;
                         GameObject test = Object.Instantiate(prefabPieza1, new Vector3(posX, posY, posZ), Quaternion.identity);
-                        test.name = "test";
                         if (esPiezaFija == "Y")
                         {
                             // GetComponent returns null when the component is absent, so the

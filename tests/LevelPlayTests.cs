@@ -10,11 +10,10 @@ public class LevelPlayTests
 {
     // ---- placeholder prefabs of a level scene (blank art, the real piece components) ----
 
-    /// <summary>A prefab stays out of play as Unity keeps it: inactive, so it neither runs nor counts as a Pieza.</summary>
+    /// <summary>A prefab asset, out of the scene: it neither runs nor counts as a Pieza.</summary>
     static GameObject Prefab(string nombre)
     {
-        GameObject prefab = new GameObject(nombre);
-        prefab.SetActive(false);
+        GameObject prefab = Host.MakePrefab(new GameObject(nombre));
         prefab.tag = "Pieza";
         return prefab;
     }
@@ -31,7 +30,7 @@ public class LevelPlayTests
     static GameObject Cubo(GameObject pieza)
     {
         GameObject cubo = Hijo(pieza, "cubo", Vector3.zero);
-        cubo.AddComponent<MeshRenderer>();
+        cubo.AddComponent<Renderer>();
         cubo.AddComponent<BoxCollider>().size = new Vector3(8f, 8f, 8f);
         cubo.layer = LayerMask.NameToLayer("bloque");
         return cubo;
@@ -40,8 +39,7 @@ public class LevelPlayTests
     /// <summary>The water control prefab: AguaControl and the shared AguasControl3, one FuenteTest3 inlet per side.</summary>
     static GameObject PrefabAguaControl()
     {
-        GameObject agua = new GameObject("AguaControl");
-        agua.SetActive(false);
+        GameObject agua = Host.MakePrefab(new GameObject("AguaControl"));
         agua.AddComponent<AguasControl3>();
         agua.AddComponent<AguaControl>();
         Vector3[] lados = { new Vector3(-40f, 0f, 0f), new Vector3(0f, 0f, 40f), new Vector3(40f, 0f, 0f), new Vector3(0f, 0f, -40f) };
@@ -67,8 +65,8 @@ public class LevelPlayTests
         control.origen3 = true;
         control.dirCentro1 = 1;
         control.dirCentro3 = 5;
-        control.materialFijo = new Material(Shader.Find("Standard"));
-        control.materialTextura2 = new Material(Shader.Find("Standard"));
+        control.materialFijo = new Material();
+        control.materialTextura2 = new Material();
         return pieza;
     }
 
@@ -77,15 +75,16 @@ public class LevelPlayTests
         GameObject pieza = Prefab(nombre);
         ControlFijo control = pieza.AddComponent<ControlFijo>();
         control.objeto = Cubo(pieza);
-        control.materialFijo = new Material(Shader.Find("Standard"));
-        control.plantasPrefab4 = new GameObject("Plantas4");
-        control.plantasPrefab4.SetActive(false);
+        control.materialFijo = new Material();
+        control.plantasPrefab4 = Host.MakePrefab(new GameObject("Plantas4"));
+        control.plantasPrefab5 = Host.MakePrefab(new GameObject("Plantas5"));
         if (nombre == "BloquePilars")
         {
             control.pilar1 = Hijo(pieza, "pilar1", Vector3.zero);
             control.pilar2 = Hijo(pieza, "pilar2", Vector3.zero);
             control.pilar3 = Hijo(pieza, "pilar3", Vector3.zero);
             control.pilar4 = Hijo(pieza, "pilar4", Vector3.zero);
+            foreach (GameObject pilar in new[] { control.pilar1, control.pilar2, control.pilar3, control.pilar4 }) pilar.AddComponent<Renderer>();
         }
         return pieza;
     }
@@ -100,8 +99,8 @@ public class LevelPlayTests
         pieza.AddComponent<AguasControlB>();
         cubeta.colorCubeta = 1;
         cubeta.origen = 1;
-        cubeta.prefabAgua1 = new GameObject("Agua1");
-        cubeta.prefabFuente1 = new GameObject("Fuente1");
+        cubeta.prefabAgua1 = Host.MakePrefab(new GameObject("Agua1"));
+        cubeta.prefabFuente1 = Host.MakePrefab(new GameObject("Fuente1"));
         cubeta.planoNoEntra = Hijo(pieza, "planoNoEntra", Vector3.zero);
         return pieza;
     }
@@ -170,8 +169,8 @@ public class LevelPlayTests
     // ---- job 1: load a level or its solution ----
 
     [Theory]
-    [InlineData(1, 0, 20f)]   // level 1
-    [InlineData(0, 0, 20f)]   // level 0 falls back to level 1's file
+    [InlineData(1, 0, 0f)]    // level 1
+    [InlineData(0, 0, 0f)]    // level 0 falls back to level 1's file
     [InlineData(1, 1, 40f)]   // the solution of level 1
     public void CargaElNivelUnoOSuSolucion(int nivel, int solucion, float bloqueZ)
     {
@@ -186,8 +185,9 @@ public class LevelPlayTests
         Assert.Equal(1, ControladorJuego.requiredFuentes);
         Assert.True(Pieza("BloqueFijo").GetComponent<ControlFijo>().esPiezaFija);
         Assert.False(Pieza("Bloque8").GetComponent<ControlPieza>().esPiezaFija);
-        Assert.Equal(new Vector3(0f, 3.95f, bloqueZ), Pieza("Bloque8").transform.position);
+        Assert.Equal(new Vector3(20f, 3.95f, bloqueZ), Pieza("Bloque8").transform.position);
         Assert.Equal(new Vector3(40f, 3.95f, 40f), Pieza("CubFuenteGB1").transform.position);
+        Assert.Empty(Host.errors);
     }
 
     /// <summary>
@@ -201,7 +201,6 @@ public class LevelPlayTests
         Escena.Nueva();
         Estado(7);
         GameObject pilares = Object.Instantiate(PrefabFijo("BloquePilars"), new Vector3(20f, 3.95f, 0f), Quaternion.identity);
-        pilares.SetActive(true);
         pilares.GetComponent<ControlFijo>().esPiezaFija = true;
         GuardarEn(carpeta, Cargador());
 
@@ -243,7 +242,6 @@ public class LevelPlayTests
         controlador.levelComplete = completo;
         ControladorJuego.requiredFuentes = requeridas;
         GameObject cubeta = Object.Instantiate(PrefabCubeta(), new Vector3(40f, 3.95f, 40f), Quaternion.identity);
-        cubeta.SetActive(true);
         return cubeta;
     }
 
@@ -265,6 +263,7 @@ public class LevelPlayTests
         Assert.False(ControladorJuego.piezasMovibles);
         Assert.True(ControladorJuego.stopLevel);
         Assert.Equal(3, PlayerPrefs.GetInt("levelMaxP1"));
+        Assert.Empty(Host.errors);
     }
 
     /// <summary>
@@ -301,7 +300,6 @@ public class LevelPlayTests
         prefab.GetComponent<ControlPieza>().activarFuente = false;
         GameObject pieza = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
         pieza.GetComponent<ControlPieza>().esPiezaFija = true;
-        pieza.SetActive(true);
         ControlPieza control = pieza.GetComponent<ControlPieza>();
         Host.Frame();
 
@@ -325,6 +323,7 @@ public class LevelPlayTests
         Host.Frames(2);
         Assert.True(lado1.triggered);
         Assert.Equal(1, agua.GetComponent<AguasControl3>().hayOrigen);
+        Assert.Empty(Host.errors);
     }
 
     /// <summary>A movable piece takes its texture and stays clickable; in the designer a fixed piece keeps its layer too.</summary>
@@ -336,7 +335,6 @@ public class LevelPlayTests
         GameObject prefab = PrefabBloque8(PrefabAguaControl());
         GameObject movil = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
         movil.GetComponent<ControlPieza>().esTextura2 = true;
-        movil.SetActive(true);
         Host.Frame();
         ControlPieza control = movil.GetComponent<ControlPieza>();
         Assert.Same(control.materialTextura2, control.objeto.GetComponent<Renderer>().material);
@@ -345,7 +343,6 @@ public class LevelPlayTests
         UIManagerSelScript.var_design = 1;
         GameObject fija = Object.Instantiate(prefab, new Vector3(20f, 0f, 0f), Quaternion.identity);
         fija.GetComponent<ControlPieza>().esPiezaFija = true;
-        fija.SetActive(true);
         Host.Frame();
         Assert.Equal(LayerMask.NameToLayer("bloque"), fija.GetComponent<ControlPieza>().objeto.layer);
     }
@@ -359,17 +356,19 @@ public class LevelPlayTests
         ControlFijo control = bloque.GetComponent<ControlFijo>();
         control.esPiezaFija = true;
         control.esTextura4 = true;
-        bloque.SetActive(true);
         Host.Frame();
 
         Assert.Same(control.materialFijo, control.objeto.GetComponent<Renderer>().material);
         Assert.Equal(0, control.objeto.layer);
-        int plantas = 0;
+        int lados = 0, arriba = 0;
         foreach (Transform hijo in bloque.transform)
         {
-            if (hijo.name.StartsWith("Plantas4")) plantas++;
+            if (hijo.name.StartsWith("Plantas4")) lados++;
+            if (hijo.name.StartsWith("Plantas5")) arriba++;
         }
-        Assert.Equal(4, plantas);
+        Assert.Equal(4, lados);
+        Assert.Equal(1, arriba);
+        Assert.Empty(Host.errors);
     }
 
     // ---- job 6: level labels ----
