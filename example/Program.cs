@@ -15,10 +15,10 @@ public static class Program
         Host.Reset();
         ControladorJuego.nivelActual = 1;
 
-        // The board: 5 x 5 cells 20 wide tagged Map, whose tops a landing block sits 4.2 above.
+        // The board: 5 x 5 cells 20 wide tagged Map; a block lands 4.2 above a cell, at the pieces' 3.95.
         for (int x = 0; x <= 80; x += 20)
             for (int z = 0; z <= 80; z += 20)
-                Caja("Celda", new Vector3(x, -0.75f, z), new Vector3(20f, 1f, 20f), 0).tag = "Map";
+                Caja("Celda", new Vector3(x, -0.25f, z), new Vector3(20f, 1f, 20f), 0).tag = "Map";
         GameObject camara = new GameObject("Main Camera");
         camara.tag = "MainCamera";
         camara.transform.position = new Vector3(40f, 150f, 40f);
@@ -59,6 +59,7 @@ public static class Program
             + ", SoundBlock playing " + GameObject.Find("Sound_0_SoundBlock").GetComponent<AudioSource>().isPlaying);
         Console.WriteLine("Fountains counted " + ControladorJuego.chequearFuentes + ": " + ControladorJuego.numFuentes + " of " + ControladorJuego.requiredFuentes
             + ", level complete shown " + controlador.levelComplete.activeSelf);
+        Console.WriteLine("Script errors: " + Host.errors.Count);
     }
 
     static GameObject Caja(string nombre, Vector3 posicion, Vector3 tamano, int capa)

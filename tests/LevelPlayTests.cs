@@ -219,15 +219,21 @@ public class LevelPlayTests
         Assert.Equal(new[] { "Y" }, guardado.fijo);
     }
 
+    /// <summary>A level without its file loads nothing, and so is never complete.</summary>
     [Fact]
-    public void SinFicheroDeNivelNoSeCargaNada()
+    public void SinFicheroDeNivelNoSeCargaNadaNiSeCompleta()
     {
         Escena.Nueva();
         Estado(9999);
+        ControladorJuego controlador = new GameObject("ControladorJuego").AddComponent<ControladorJuego>();
+        controlador.levelComplete = new GameObject("LevelComplete");
+        controlador.levelComplete.SetActive(false);
         Cargador(PrefabFijo("BloqueFijo"));
-        Host.Frame();
+        Host.Frames(2);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Pieza"));
         Assert.Equal(0, ControladorJuego.requiredFuentes);
+        Assert.False(controlador.levelComplete.activeSelf);
+        Assert.True(ControladorJuego.piezasMovibles);
     }
 
     // ---- job 2: finish a level ----
