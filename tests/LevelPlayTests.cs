@@ -217,6 +217,7 @@ public class LevelPlayTests
         Save guardado = Leer(GuardarEn(carpeta, cargador));
         Assert.Equal(new[] { "BloquePilars(Clone)" }, guardado.pieza);
         Assert.Equal(new[] { "Y" }, guardado.fijo);
+        Directory.Delete(carpeta, true);
     }
 
     /// <summary>A level without its file loads nothing, and so is never complete.</summary>
