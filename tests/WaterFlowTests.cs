@@ -182,6 +182,30 @@ public class WaterFlowTests
 		Assert.Empty(Host.errors);
 	}
 
+	[Theory]
+	[InlineData(typeof(FuenteCubeta))]
+	[InlineData(typeof(FuenteTest))]
+	[InlineData(typeof(FuenteTest2))]
+	[InlineData(typeof(FuenteCubetaA))]
+	public void CubetaQueSeVaciaAntesDeLaEsperaNoEnciendeNada(Type tipo)
+	{
+		Escena.Nueva();
+		AguasControl control = Aguas();
+		MonoBehaviour cubeta = Cubeta(tipo, control.gameObject, Vector3.zero, 1, ConCascada);
+		GameObject bola = Bola("color1");
+		Host.Frame();
+		bola.transform.position = Vector3.zero;
+		Host.Frames(10);
+		bola.transform.position = Lejos;
+		Host.Frames(100);
+
+		Assert.Equal(0, control.hayOrigen);
+		Assert.Empty(Clones(cubeta));
+		Assert.False(Campo<GameObject>(cubeta, "esfera1").activeSelf);
+		Assert.False(Campo<GameObject>(cubeta, "Cascada1").activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
 	[Fact]
 	public void CubetaDeFuenteEnciendeLaFuenteDeSuLosaYLaApagaAlSalir()
 	{
@@ -341,7 +365,7 @@ public class WaterFlowTests
 	}
 
 	[Fact]
-	public void CascadaSeRehaceAlCambiarLaCaidaYSinSueloMuestraElFinYLaUnion()
+	public void CascadaSeRehaceAlCambiarLaCaidaOElColorYSinSueloMuestraElFinYLaUnion()
 	{
 		Escena.Nueva();
 		CascadaTest cascada = (CascadaTest)Cascada(typeof(CascadaTest), null, Vector3.zero, 1);
@@ -355,12 +379,16 @@ public class WaterFlowTests
 		Assert.Equal(4, cascada.altura);
 		Assert.Equal(new[] { "prefabCas1_2(Clone)" }, Clones(cascada));
 
+		cascada.color = 2;
+		Host.Frames(3);
+		Assert.Equal(new[] { "prefabCas2_2(Clone)" }, Clones(cascada));
+
 		suelo.SetActive(false);
 		Host.Frames(200);
 		Assert.Equal(-1, cascada.altura);
-		Assert.Equal(new[] { "prefabUnion1(Clone)" }, Clones(cascada));
+		Assert.Equal(new[] { "prefabUnion2(Clone)" }, Clones(cascada));
 		Assert.True(cascada.planoFin.activeSelf);
-		Assert.Same(cascada.materialColor1, cascada.planoFin.GetComponent<Renderer>().material);
+		Assert.Same(cascada.materialColor2, cascada.planoFin.GetComponent<Renderer>().material);
 		Assert.False(cascada.esferaSalida.activeSelf);
 	}
 
