@@ -370,14 +370,18 @@ public class WaterFlowTests
 		Escena.Nueva();
 		CascadaTest cascada = (CascadaTest)Cascada(typeof(CascadaTest), null, Vector3.zero, 1);
 		GameObject suelo = Suelo(new Vector3(-20f, -16f, 0f));
+		suelo.tag = "Map1";
 		cascada.gameObject.SetActive(true);
-		Host.Frames(3);
+		Host.Frames(60);
 		Assert.Equal(new[] { "prefabCas1_1(Clone)" }, Clones(cascada));
+		Assert.True(cascada.esferaFiltrante.activeSelf);
+		Igual(new Vector3(-1.88f, -1.17f, 0f), cascada.esferaFiltrante.transform.localPosition);
 
 		suelo.transform.position = new Vector3(-20f, -32f, 0f);
 		Host.Frames(3);
 		Assert.Equal(4, cascada.altura);
 		Assert.Equal(new[] { "prefabCas1_2(Clone)" }, Clones(cascada));
+		Assert.False(cascada.esferaFiltrante.activeSelf);
 
 		cascada.color = 2;
 		Host.Frames(3);
