@@ -288,12 +288,19 @@ public class LevelPlayTests
         Assert.Equal(0, ControladorJuego.numFuentes);
         Assert.False(ControladorJuego.stopLevel);
 
-        Agua(cubeta.transform.position);
+        GameObject agua = Agua(cubeta.transform.position);
         Host.Frames(3);
 
         Assert.Equal(1, ControladorJuego.numFuentes);
         Assert.False(completo.activeSelf);
         Assert.True(ControladorJuego.piezasMovibles);
+
+        // The basin's AguasControlB sits on the piece's root: losing the water frees it without errors.
+        agua.transform.position = new Vector3(0f, 500f, 0f);
+        Host.Frames(3);
+        Assert.Equal(0, ControladorJuego.numFuentes);
+        Assert.Equal(0, cubeta.GetComponent<AguasControlB>().hayOrigen);
+        Assert.Empty(Host.errors);
     }
 
     // ---- job 5: dress the pieces ----

@@ -50,13 +50,13 @@ public class WaterInletTests
         }
     }
 
-    /// <summary>A piece (inactive until Activar) with its Aguas controller and shared parts: planes
-    /// with scrolling water, spheres, and a cascade with CascadaTest on each side.</summary>
-    static Pieza NuevaPieza<TControl>() where TControl : MonoBehaviour
+    /// <summary>A piece (inactive until Activar) with its Aguas controller (on a child, or on the root
+    /// itself) and shared parts: planes with scrolling water, spheres, and a cascade with CascadaTest on each side.</summary>
+    static Pieza NuevaPieza<TControl>(bool aguasEnLaRaiz = false) where TControl : MonoBehaviour
     {
         Pieza pieza = new Pieza { raiz = new GameObject("Pieza") };
         pieza.raiz.SetActive(false);
-        GameObject aguas = Hijo(pieza.raiz, "Aguas");
+        GameObject aguas = aguasEnLaRaiz ? pieza.raiz : Hijo(pieza.raiz, "Aguas");
         aguas.AddComponent<TControl>();
         pieza.partes["Aguas"] = aguas;
         foreach (string nombre in new[] { "plano1", "plano2", "plano3", "plano4", "planoCentro", "planoCentro1", "planoNoEntra" })
@@ -327,7 +327,8 @@ public class WaterInletTests
         Escena.Nueva();
         Contadores();
         Sonido();
-        Pieza pieza = NuevaPieza<AguasControlB>();
+        // The control on the piece's root object, as the example builds its basin.
+        Pieza pieza = NuevaPieza<AguasControlB>(true);
         FuenteCubetaB cubetaB = Entrada<FuenteCubetaB>(pieza, 1, -10);
         FuenteCubetaC cubetaC = Entrada<FuenteCubetaC>(pieza, 3, 10);
         cubetaB.colorCubeta = cubetaC.colorCubeta = 2;
@@ -378,6 +379,7 @@ public class WaterInletTests
         Assert.Equal(0, ControladorJuego.numFuentes);
         Assert.Equal(0, ControladorJuego.numFuentesSon);
         Assert.False(SuenaFuente());
+        Assert.Empty(Host.errors);
     }
 
     static void SaleSinCambiarLaCuenta(GameObject objeto)

@@ -179,6 +179,8 @@ namespace UnityEngine
             }
         }
 
+        public Transform root => _parent is null ? this : _parent.root;
+
         public Transform Find(string n)
         {
             Transform cur = this;
