@@ -401,11 +401,11 @@ public class Purchaser : MonoBehaviour, IStoreListener
             }
             if (product.definition.id == kProductIDNonConsumable6)
             {
-                priceText7.text = "1.06";
+                priceText7.text = product.metadata.localizedPriceString;
             }
             if (product.definition.id == kProductIDNonConsumable7)
             {
-                priceText8.text = "1.07";
+                priceText8.text = product.metadata.localizedPriceString;
             }
         }
     }

@@ -254,14 +254,21 @@ public class MenuTests
     {
         Escena.Nueva();
         ReiniciarTienda();
-        UnityPurchasing.prices[Purchaser.kProductIDNonConsumable1] = "0,99";
-        UnityPurchasing.prices[Purchaser.kProductIDConsumable1] = "1,99";
+        // priceText1..8 show these products, in this order, each at the price the store gives.
+        string[] productos = { Purchaser.kProductIDNonConsumable1, Purchaser.kProductIDNonConsumable2, Purchaser.kProductIDNonConsumable3,
+            Purchaser.kProductIDNonConsumable4, Purchaser.kProductIDNonConsumable5, Purchaser.kProductIDConsumable1,
+            Purchaser.kProductIDNonConsumable6, Purchaser.kProductIDNonConsumable7 };
+        for (int i = 0; i < 8; i++)
+        {
+            UnityPurchasing.prices[productos[i]] = i + ",99";
+        }
         Musica0();
         UIManagerStoreScript tienda = Tienda();
         Purchaser compras = Comprador(tienda);
         Host.Frames(2);
-        Assert.Equal("0,99", compras.priceText1.text);
-        Assert.Equal("1,99", compras.priceText6.text);
+        Assert.Equal(new[] { "0,99", "1,99", "2,99", "3,99", "4,99", "5,99", "6,99", "7,99" },
+            new[] { compras.priceText1.text, compras.priceText2.text, compras.priceText3.text, compras.priceText4.text,
+                compras.priceText5.text, compras.priceText6.text, compras.priceText7.text, compras.priceText8.text });
 
         compras.BuyNonConsumable3();
         Host.Frames(2);
