@@ -4,7 +4,8 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Made by Initiate.Fade: once start is set it fades to fadeColor at fadeDamp per second, loads
 /// fadeScene, fades back in at the same pace and removes itself. alpha is the amount of colour
-/// over the screen, from 0 (clear) to 1 (covered).
+/// over the screen, from 0 (clear) to 1 (covered); while it fades, OnGUI draws fadeColor at that
+/// alpha over the whole screen, above the other GUI.
 /// </summary>
 public class Fader : MonoBehaviour
 {
@@ -50,5 +51,16 @@ public class Fader : MonoBehaviour
 				Destroy(gameObject);
 			}
 		}
+	}
+
+	void OnGUI()
+	{
+		if (!start)
+		{
+			return;
+		}
+		GUI.color = new Color(fadeColor.r, fadeColor.g, fadeColor.b, alpha);
+		GUI.depth = -1000;
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), Texture2D.whiteTexture);
 	}
 }

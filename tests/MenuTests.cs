@@ -649,18 +649,21 @@ public class MenuTests
         Escena.Nueva();
         DemoScript demo = Nuevo<DemoScript>("Demo");
         demo.scene = "Portada";
+        demo.loadToColor = new Color(1, 0, 0);
         Host.ClickGui("Start");
         Host.Frame();
         Fader fader = GameObject.Find("Fader").GetComponent<Fader>();
         Assert.Equal("Portada", fader.fadeScene);
         Host.Frames(60);
         Assert.True(fader.alpha > 0.5f);
+        Assert.Equal((new Rect(0, 0, Screen.width, Screen.height), new Color(1, 0, 0, fader.alpha)), Assert.Single(Host.guiDrawn));
         Assert.NotEqual("Portada", Application.loadedLevelName);
         Host.Frames(50);
         Assert.Equal("Portada", Application.loadedLevelName);
         Assert.True(fader != null);
         Host.Frames(110);
         Assert.True(fader == null);
+        Assert.Empty(Host.guiDrawn);
         Assert.Empty(Host.errors);
     }
 

@@ -300,7 +300,16 @@ namespace UnityEngine
 
     public static class GUI
     {
+        public static Color color { get; set; } = Color.white;
+        public static int depth { get; set; }
         public static bool Button(Rect position, string text) => Host.ConsumeGuiClick(text);
+        /// <summary>Records the rect and GUI.color in Host.guiDrawn.</summary>
+        public static void DrawTexture(Rect position, Texture2D image) => Host.guiDrawn.Add((position, color));
+    }
+
+    public class Texture2D : Object
+    {
+        public static Texture2D whiteTexture { get; } = new Texture2D();
     }
 
     public static class PlayerPrefs

@@ -27,6 +27,8 @@ namespace UnityStandIn
         public static List<string> scenes = new List<string>();
         /// <summary>Exceptions thrown by scripts' messages (and failed Invokes); each is also written to Console.Error.</summary>
         public static List<Exception> errors = new List<Exception>();
+        /// <summary>What GUI.DrawTexture drew in the last frame (rect and GUI.color); cleared as each frame starts.</summary>
+        public static List<(Rect rect, Color color)> guiDrawn = new List<(Rect rect, Color color)>();
 
         // ---- engine state ----
         static int nextId;
@@ -62,7 +64,7 @@ namespace UnityStandIn
         // Public host API
         // =====================================================================
 
-        /// <summary>Destroys every object and clears scenes, invokes, input, errors and time; active scene "Main".
+        /// <summary>Destroys every object and clears scenes, invokes, input, errors, GUI draws and time; active scene "Main".
         /// PlayerPrefs are re-read from the current persistentDataPath. Keeps screen size, platform and folders.</summary>
         public static void Reset()
         {
@@ -86,6 +88,7 @@ namespace UnityStandIn
             foreach (var s in new[] { mouseHeld, mouseDownNext, mouseUpNext, mouseDown, mouseUp }) s.Clear();
             foreach (var s in new[] { keyHeld, keyDownNext, keyUpNext, keyDown, keyUp }) s.Clear();
             guiClicks.Clear();
+            guiDrawn.Clear();
             nextFrame.Clear();
             errors.Clear();
             PlayerPrefs.Reload();
@@ -99,6 +102,7 @@ namespace UnityStandIn
             Time.deltaTime = dt; Time.time = (float)time; Time.unscaledTime = (float)unscaledTime;
             Move(mouseDownNext, mouseDown); Move(mouseUpNext, mouseUp);
             Move(keyDownNext, keyDown); Move(keyUpNext, keyUp);
+            guiDrawn.Clear();
             inFrame = true;
             try
             {
