@@ -12,9 +12,9 @@ public class AguasControlB : MonoBehaviour
 
 	/// <summary>
 	/// A basin that loses the water sets colorCubeta and hayOrigen 9 and calls nothing, so the water
-	/// is handed on here: to another basin of the piece (a FuenteCubetaB or FuenteCubetaC on the
-	/// piece's root object or under it, whose Aguas is this object) that still holds an object, in the
-	/// colour of colorCubeta, or freed (0) when none takes it. This object may be the root itself.
+	/// is handed on here: to another basin of the piece (a FuenteCubetaB or FuenteCubetaC under the
+	/// piece's root, which may be this object, whose Aguas is this object) that still holds an
+	/// object, in the colour of colorCubeta, or freed (0) when none takes it.
 	/// </summary>
 	void Update()
 	{
@@ -24,27 +24,23 @@ public class AguasControlB : MonoBehaviour
 		}
 	}
 
-	bool doEntregarAgua(Transform parte)
+	bool doEntregarAgua(Transform padre)
 	{
-		FuenteCubetaB cubetaB = parte.GetComponent<FuenteCubetaB>();
-		if (cubetaB != null && cubetaB.Aguas == gameObject && cubetaB.triggered && cubetaB.otherObject != null && cubetaB.otherObject.activeSelf)
+		foreach (Transform hijo in padre)
 		{
-			cubetaB.tagReceived = colorCubeta;
-			cubetaB.doReceivefromAguas();
-		}
-		FuenteCubetaC cubetaC = parte.GetComponent<FuenteCubetaC>();
-		if (hayOrigen == 9 && cubetaC != null && cubetaC.Aguas == gameObject && cubetaC.triggered && cubetaC.otherObject != null && cubetaC.otherObject.activeSelf)
-		{
-			cubetaC.tagReceived = colorCubeta;
-			cubetaC.doReceivefromAguas();
-		}
-		if (hayOrigen != 9)
-		{
-			return true;
-		}
-		foreach (Transform hijo in parte)
-		{
-			if (doEntregarAgua(hijo))
+			FuenteCubetaB cubetaB = hijo.GetComponent<FuenteCubetaB>();
+			if (cubetaB != null && cubetaB.Aguas == gameObject && cubetaB.triggered && cubetaB.otherObject != null && cubetaB.otherObject.activeSelf)
+			{
+				cubetaB.tagReceived = colorCubeta;
+				cubetaB.doReceivefromAguas();
+			}
+			FuenteCubetaC cubetaC = hijo.GetComponent<FuenteCubetaC>();
+			if (hayOrigen == 9 && cubetaC != null && cubetaC.Aguas == gameObject && cubetaC.triggered && cubetaC.otherObject != null && cubetaC.otherObject.activeSelf)
+			{
+				cubetaC.tagReceived = colorCubeta;
+				cubetaC.doReceivefromAguas();
+			}
+			if (hayOrigen != 9 || doEntregarAgua(hijo))
 			{
 				return true;
 			}
