@@ -1,6 +1,10 @@
+using UnityEngine;
+
 /// <summary>
-/// Designer basin piece: ControlFijo dresses its fixed mark; the basin handles its own water.
+/// Designer basin piece: holds the fixed mark the designer sets and saves; the basin handles its
+/// own water.
 /// </summary>
-public class ControlPiezaCubetaB : ControlFijo
+public class ControlPiezaCubetaB : MonoBehaviour
 {
+	public bool esPiezaFija;
 }

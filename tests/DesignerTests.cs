@@ -61,8 +61,6 @@ public class DesignerTests
 
     static GameObject Prefab<T>(string nombre) where T : MonoBehaviour => Host.MakePrefab(Pieza<T>(nombre, Vector3.zero).gameObject);
 
-    static string MaterialDe(Component pieza) => ((GameObject)pieza.GetType().GetField("objeto").GetValue(pieza)).GetComponent<Renderer>().material.name;
-
     /// <summary>The designer scene: the audio manager, the screen with its buttons (each with an Image), panels and floors.</summary>
     static UIManagerScriptDesign Disenador(params GameObject[] prefabs)
     {
@@ -282,30 +280,28 @@ public class DesignerTests
 
     // ---------------------------------------------------------------- 2. designer-only piece components
 
+    /// <summary>Each mark lands on the piece's own component when its chain tries it: textures 5 to 7 only on
+    /// ControlPiezaFuente of the five, texture 3 not on the basin, and the fixed mark not on ControlPiezaC.</summary>
     [Fact]
-    public void LasPiezasDelDisenadorVistenSusMarcasComoControlFijo()
+    public void LasPiezasDelDisenadorGuardanLasMarcasDeSuPropioComponente()
     {
-        ReiniciarEstado();
+        ReiniciarEstado(nivel: 4);
         UIManagerScriptDesign ui = Disenador(Prefab<ControlPiezaFuente>("Bloque1"), Prefab<ControlPiezaPfuente>("PiedraFuente5"),
             Prefab<cambiaMascara>("LadrilloLat"), Prefab<ControlPiezaCubetaB>("CubFuenteGB1"), Prefab<ControlPiezaC>("CubFuenteGC1"));
+        void Incluir(string nombre, Action textura) { textura(); ui.IncluirPieza(nombre); textura(); }
         ui.PiezaFija();
-        foreach (string nombre in new[] { "Bloque1", "PiedraFuente5", "LadrilloLat", "CubFuenteGB1", "CubFuenteGC1" }) ui.IncluirPieza(nombre);
-        ui.PiezaFija();
-        ui.doTextura3();
-        ui.IncluirPieza("Bloque1");
-        Host.Frame();
-
-        GameObject[] piezas = GameObject.FindGameObjectsWithTag("Pieza");
-        Assert.Equal(6, piezas.Length);
-        for (int i = 0; i < 5; i++)
+        Incluir("Bloque1", ui.doTextura7);
+        Incluir("PiedraFuente5", ui.doTextura6);
+        Incluir("LadrilloLat", ui.doTextura5);
+        Incluir("CubFuenteGB1", ui.doTextura3);
+        Incluir("CubFuenteGC1", ui.doTextura4);
+        EnPlataforma(RuntimePlatform.Android, carpeta =>
         {
-            ControlFijo c = piezas[i].GetComponent<ControlFijo>();
-            Assert.True(c.esPiezaFija, c.name);
-            Assert.Equal("materialFijo", MaterialDe(c));
-        }
-        ControlPiezaFuente suelta = piezas[5].GetComponent<ControlPiezaFuente>();
-        Assert.True(!suelta.esPiezaFija && suelta.esTextura3);
-        Assert.Equal("", MaterialDe(suelta));
+            ui.salvarEscena();
+            var piezas = Leer(Path.Combine(carpeta, "gm4.bytes"), 4);
+            Assert.Equal(new[] { "C", "Y", "Y", "Y", "4" },
+                new[] { "Bloque1", "PiedraFuente5", "LadrilloLat", "CubFuenteGB1", "CubFuenteGC1" }.Select(n => piezas[n + "(Clone)"].codigo));
+        });
         Assert.Empty(Host.errors);
     }
 
@@ -380,7 +376,7 @@ public class DesignerTests
         Pon<ControlFijo>("D", c => c.esPiezaFija = c.esTextura7 = c.esTextura4 = true);
         Pon<ControlPiezaFuente>("3", c => c.esTextura3 = true);
         Pon<ControlPiezaPfuente>("N", c => c.esTextura2 = true);
-        Pon<ControlPiezaPfuente>("8", c => c.esPiezaFija = c.esTextura6 = c.esTextura4 = true);
+        Pon<ControlPiezaPfuente>("8", c => c.esPiezaFija = c.esTextura6 = true);
         Pon<cambiaMascara>("5", c => c.esPiezaFija = c.esTextura3 = c.esTextura4 = true);
         Pon<ControlPiezaCubetaB>("Y", c => c.esPiezaFija = true);
         new GameObject("SinControl") { tag = "Pieza" };
