@@ -134,25 +134,7 @@ public class SaveLoadManagerDesign : MonoBehaviour
                         GameObject test = Object.Instantiate(prefabPieza1, new Vector3(posX, posY, posZ), Quaternion.identity);
                         if (esPiezaFija == "Y")
                         {
-                            // GetComponent returns null when the component is absent, so the
-                            // property access throws and the code falls back to ControlFijo; a
-                            // piece with neither stays unfixed.
-                            try
-                            {
-                                ControlPieza controlPieza = test.GetComponent<ControlPieza>();
-                                controlPieza.esPiezaFija = true;
-                            }
-                            catch
-                            {
-                                try
-                                {
-                                    ControlFijo controlFijo = test.GetComponent<ControlFijo>();
-                                    controlFijo.esPiezaFija = true;
-                                }
-                                catch
-                                {
-                                }
-                            }
+                            doFijarPieza(test);
                         }
                     }
                     i++;
@@ -208,12 +190,33 @@ public class SaveLoadManagerDesign : MonoBehaviour
                         GameObject test = Object.Instantiate(prefabPieza1, new Vector3(posX, posY, posZ), Quaternion.identity);
                         if (esPiezaFija == "Y")
                         {
-                            ControlFijo controlFijo = test.GetComponent<ControlFijo>();
-                            controlFijo.esPiezaFija = true;
+                            doFijarPieza(test);
                         }
                     }
                     i++;
                 }
+            }
+        }
+    }
+
+    private void doFijarPieza(GameObject test)
+    {
+        // GetComponent returns null when the component is absent, so the property access throws
+        // and the code falls back to ControlFijo; a piece with neither stays unfixed.
+        try
+        {
+            ControlPieza controlPieza = test.GetComponent<ControlPieza>();
+            controlPieza.esPiezaFija = true;
+        }
+        catch
+        {
+            try
+            {
+                ControlFijo controlFijo = test.GetComponent<ControlFijo>();
+                controlFijo.esPiezaFija = true;
+            }
+            catch
+            {
             }
         }
     }
@@ -233,17 +236,29 @@ public class SaveLoadManagerDesign : MonoBehaviour
             save.positiony.Add(gameObject.transform.position.y);
             save.positionz.Add(gameObject.transform.position.z);
             string pieceIsFixed = "N";
-            // Only ControlFijo is read, so objects without it are saved as N.
+            // ControlPieza is read, then ControlFijo, as the loaders set them; objects with neither
+            // are saved as N.
             try
             {
-                ControlFijo controlFijo = gameObject.GetComponent<ControlFijo>();
-                if (controlFijo.esPiezaFija)
+                ControlPieza controlPieza = gameObject.GetComponent<ControlPieza>();
+                if (controlPieza.esPiezaFija)
                 {
                     pieceIsFixed = "Y";
                 }
             }
             catch
             {
+                try
+                {
+                    ControlFijo controlFijo = gameObject.GetComponent<ControlFijo>();
+                    if (controlFijo.esPiezaFija)
+                    {
+                        pieceIsFixed = "Y";
+                    }
+                }
+                catch
+                {
+                }
             }
             save.fijo.Add(pieceIsFixed);
             i++;

@@ -147,13 +147,14 @@ public class LevelPlayTests
         UIManagerScript.sonidoFuen = 0;
     }
 
-    /// <summary>Runs the project's save with the working directory (where salvarEscena writes) in a scratch folder.</summary>
+    /// <summary>Runs the project's saves of the level and its solution with the working directory (where they write) in a
+    /// scratch folder.</summary>
     static string GuardarEn(string carpeta, SaveLoadManagerDesign cargador)
     {
         Directory.CreateDirectory(Path.Combine(carpeta, "Assets", "Resources"));
         string antes = Directory.GetCurrentDirectory();
         Directory.SetCurrentDirectory(carpeta);
-        try { cargador.salvarEscena(); }
+        try { cargador.salvarEscena(); cargador.salvarEscenaSolucion(); }
         finally { Directory.SetCurrentDirectory(antes); }
         return Path.Combine(carpeta, "Assets", "Resources", "gamesave" + ControladorJuego.nivelActual + ".bytes");
     }
@@ -217,6 +218,38 @@ public class LevelPlayTests
         Save guardado = Leer(GuardarEn(carpeta, cargador));
         Assert.Equal(new[] { "BloquePilars(Clone)" }, guardado.pieza);
         Assert.Equal(new[] { "Y" }, guardado.fijo);
+        Directory.Delete(carpeta, true);
+    }
+
+    /// <summary>A design saved with a fixed movable piece (ControlPieza), a fixed block and a basin loads back the same as
+    /// the level and as its solution.</summary>
+    [Fact]
+    public void UnDisenoConPiezasFijasSeCargaIgualComoNivelYComoSolucion()
+    {
+        string carpeta = Path.Combine(Path.GetTempPath(), "nivel-" + System.Guid.NewGuid().ToString("N"));
+        Escena.Nueva();
+        Estado(8);
+        Object.Instantiate(PrefabFijo("BloqueFijo"), new Vector3(0f, 3.95f, 0f), Quaternion.identity).GetComponent<ControlFijo>().esPiezaFija = true;
+        Object.Instantiate(PrefabBloque8(PrefabAguaControl()), new Vector3(20f, 3.95f, 0f), Quaternion.identity).GetComponent<ControlPieza>().esPiezaFija = true;
+        Object.Instantiate(PrefabCubeta(), new Vector3(40f, 3.95f, 40f), Quaternion.identity);
+        GuardarEn(carpeta, Cargador());
+
+        for (int solucion = 0; solucion < 2; solucion++)
+        {
+            Escena.Nueva();
+            Estado(8);
+            UIManagerSelScript.var_solucion = solucion;
+            Host.workingFolder = carpeta;
+            Cargador(PrefabFijo("BloqueFijo"), PrefabBloque8(PrefabAguaControl()), PrefabCubeta());
+            Host.Frame();
+
+            Assert.True(Pieza("BloqueFijo").GetComponent<ControlFijo>().esPiezaFija);
+            Assert.True(Pieza("Bloque8").GetComponent<ControlPieza>().esPiezaFija);
+            Assert.Equal(new Vector3(20f, 3.95f, 0f), Pieza("Bloque8").transform.position);
+            Assert.Equal(new Vector3(40f, 3.95f, 40f), Pieza("CubFuenteGB1").transform.position);
+            Assert.Equal(1, ControladorJuego.requiredFuentes);
+            Assert.Empty(Host.errors);
+        }
         Directory.Delete(carpeta, true);
     }
 
