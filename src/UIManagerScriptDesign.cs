@@ -980,7 +980,7 @@ public class UIManagerScriptDesign : MonoBehaviour
         string pathName;
         FileStream file;
 
-        if (Application.platform == RuntimePlatform.Android) //si estoy en android
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) //si estoy en android o iphone
         {
             string pi="/"+"gm"+ControladorJuego.nivelActual+".bytes";
             pathName = Application.persistentDataPath + pi;
@@ -1020,8 +1020,7 @@ public class UIManagerScriptDesign : MonoBehaviour
     }
 
     /// <summary>
-    /// Same as salvarEscena except for the "so" prefix. On the device branch this also covers
-    /// IPhonePlayer, while salvarEscena checks only Android.
+    /// Same as salvarEscena except for the "so" prefix.
     /// </summary>
     public void salvarSolucion()
     {

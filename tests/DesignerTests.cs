@@ -311,24 +311,25 @@ public class DesignerTests
     public void SalvarEscenaYSolucionEnElDispositivoSeLeenIgual()
     {
         ReiniciarEstado(nivel: 12);
-        EnPlataforma(RuntimePlatform.Android, carpeta =>
+        UIManagerScriptDesign ui = Disenador();
+        Pieza<ControlFijo>("BloqueFijo", new Vector3(0, 4.2f, 20), c => { c.esPiezaFija = true; c.esTextura3 = true; });
+        Pieza<ControlPiezaFuente>("Bloque2", new Vector3(40, 4.2f, 60), c => c.esPiezaFija = true);
+        Caja("Suelo", Vector3.zero, new Vector3(1, 1, 1), "Map");
+        foreach (RuntimePlatform plataforma in new[] { RuntimePlatform.Android, RuntimePlatform.IPhonePlayer })
         {
-            UIManagerScriptDesign ui = Disenador();
-            Pieza<ControlFijo>("BloqueFijo", new Vector3(0, 4.2f, 20), c => { c.esPiezaFija = true; c.esTextura3 = true; });
-            Pieza<ControlPiezaFuente>("Bloque2", new Vector3(40, 4.2f, 60), c => c.esPiezaFija = true);
-            Caja("Suelo", Vector3.zero, new Vector3(1, 1, 1), "Map");
-            ui.salvarEscena();
-            Host.platform = RuntimePlatform.IPhonePlayer;
-            ui.salvarSolucion();
-
-            foreach (string archivo in new[] { "gm12.bytes", "so12.bytes" })
+            EnPlataforma(plataforma, carpeta =>
             {
-                var piezas = Leer(Path.Combine(carpeta, archivo), 12);
-                Assert.Equal(2, piezas.Count);
-                Assert.Equal((new Vector3(0, 4.2f, 20), "3"), piezas["BloqueFijo"]);
-                Assert.Equal((new Vector3(40, 4.2f, 60), "Y"), piezas["Bloque2"]);
-            }
-        });
+                ui.salvarEscena();
+                ui.salvarSolucion();
+                foreach (string archivo in new[] { "gm12.bytes", "so12.bytes" })
+                {
+                    var piezas = Leer(Path.Combine(carpeta, archivo), 12);
+                    Assert.Equal(2, piezas.Count);
+                    Assert.Equal((new Vector3(0, 4.2f, 20), "3"), piezas["BloqueFijo"]);
+                    Assert.Equal((new Vector3(40, 4.2f, 60), "Y"), piezas["Bloque2"]);
+                }
+            });
+        }
     }
 
     [Fact]
