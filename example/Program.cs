@@ -1,20 +1,59 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityStandIn;
 
 /// <summary>
-/// The start: plays Unity's part for level 1. It builds the level scene with the game's own classes
-/// and blank placeholder art, loads the shipped level, drags the movable block with the mouse and
-/// prints what the scripts did.
+/// The start: plays Unity's part for level 1. It builds the level select screen and, when the level
+/// is chosen there, the level scene with the game's own classes and blank placeholder art; the level
+/// file places the pieces. It drags the movable block with the mouse so that the fountain's water
+/// runs through it into the basin, and prints what the scripts did.
 /// </summary>
 public static class Program
 {
+    static ControladorJuego controlador;
+
     public static void Main()
     {
         // Run from the repository's folder: Resources.Load reads its Assets/Resources.
         Host.Reset();
-        ControladorJuego.nivelActual = 1;
+        Host.sceneLoaded = escena => { if (escena == "Levely5") EscenaNivel(); };
 
+        // The level select screen (SelLevel1): its menu music manager and manager; level 1 of pack 1 is chosen.
+        GameObject musica = new GameObject("AudioManager0");
+        musica.SetActive(false);
+        musica.AddComponent<AudioManager0>().sounds = new[] { new Sound { name = "Click" } };
+        musica.SetActive(true);
+        UIManagerSelScript seleccion = new GameObject("UIManager").AddComponent<UIManagerSelScript>();
+        Host.Frame();
+        seleccion.botonLevelDown(1);
+
+        Host.Frames(2);
+        Console.WriteLine("Level " + ControladorJuego.nivelActual + " loaded in " + Application.loadedLevelName + ", basins to fill: " + ControladorJuego.requiredFuentes);
+        foreach (GameObject pieza in GameObject.FindGameObjectsWithTag("Pieza"))
+            Console.WriteLine("  " + pieza.name + " at " + pieza.transform.position + Fija(pieza));
+
+        // Drag the movable block from its cell to the cell (20, 40), between the fountain and the basin, and let go.
+        Transform bloque = Buscar("Bloque8");
+        Host.mousePosition = Pantalla(bloque.position);
+        Host.SetMouseButton(0, true);
+        Host.Frame();
+        Console.WriteLine("Pressed on " + bloque.name + ": moving " + MoveBloque.MoviendoBloque);
+        Host.mousePosition = Pantalla(new Vector3(20f, 0f, 40f));
+        Host.Frames(150);
+        Console.WriteLine("Dragged: block at " + bloque.position);
+        Host.SetMouseButton(0, false);
+        Host.Frames(60);
+        Console.WriteLine("Released: block at " + bloque.position + ", moving " + MoveBloque.MoviendoBloque
+            + ", SoundBlock playing " + GameObject.Find("Sound_0_SoundBlock").GetComponent<AudioSource>().isPlaying);
+        Console.WriteLine("Fountains filled " + ControladorJuego.numFuentes + " of " + ControladorJuego.requiredFuentes
+            + ", level complete shown " + controlador.levelComplete.activeSelf + ", levelMaxP1 " + PlayerPrefs.GetInt("levelMaxP1"));
+        Console.WriteLine("Script errors: " + Host.errors.Count);
+    }
+
+    /// <summary>The level scene (Levely5): the board, the camera, the level's audio manager, its controller and the level loader.</summary>
+    static void EscenaNivel()
+    {
         // The board: 5 x 5 cells 20 wide tagged Map; a block lands 4.2 above a cell, at the pieces' 3.95.
         for (int x = 0; x <= 80; x += 20)
             for (int z = 0; z <= 80; z += 20)
@@ -30,36 +69,14 @@ public static class Program
         audio.AddComponent<AudioManager>().sounds = new[] { new Sound2 { name2 = "SoundBlock" }, new Sound2 { name2 = "SonidoFuente" } };
         audio.SetActive(true);
 
-        ControladorJuego controlador = new GameObject("ControladorJuego").AddComponent<ControladorJuego>();
+        controlador = new GameObject("ControladorJuego").AddComponent<ControladorJuego>();
         controlador.levelComplete = new GameObject("LevelComplete");
         controlador.levelComplete.SetActive(false);
         controlador.levelComplete.AddComponent<LevelComplete>();
 
-        // The level's pieces as the designer's prefabs hold them (prefab assets, out of the scene).
+        // The level's pieces as the level scene's prefabs hold them (prefab assets, out of the scene).
         SaveLoadManagerDesign cargador = new GameObject("SaveLoadManager").AddComponent<SaveLoadManagerDesign>();
-        cargador.prefabPiezas = new[] { BloqueFijo(), Bloque8(), CubFuenteGB1() };
-
-        Host.Frames(2);
-        Console.WriteLine("Level " + ControladorJuego.nivelActual + " loaded, basins to fill: " + ControladorJuego.requiredFuentes);
-        foreach (GameObject pieza in GameObject.FindGameObjectsWithTag("Pieza"))
-            Console.WriteLine("  " + pieza.name + " at " + pieza.transform.position + Fija(pieza));
-
-        // Drag the movable block from its cell to the cell (20, 40) and let go.
-        Transform bloque = Buscar("Bloque8");
-        Host.mousePosition = Pantalla(bloque.position);
-        Host.SetMouseButton(0, true);
-        Host.Frame();
-        Console.WriteLine("Pressed on " + bloque.name + ": moving " + MoveBloque.MoviendoBloque);
-        Host.mousePosition = Pantalla(new Vector3(20f, 0f, 40f));
-        Host.Frames(150);
-        Console.WriteLine("Dragged: block at " + bloque.position);
-        Host.SetMouseButton(0, false);
-        Host.Frames(60);
-        Console.WriteLine("Released: block at " + bloque.position + ", moving " + MoveBloque.MoviendoBloque
-            + ", SoundBlock playing " + GameObject.Find("Sound_0_SoundBlock").GetComponent<AudioSource>().isPlaying);
-        Console.WriteLine("Fountains counted " + ControladorJuego.chequearFuentes + ": " + ControladorJuego.numFuentes + " of " + ControladorJuego.requiredFuentes
-            + ", level complete shown " + controlador.levelComplete.activeSelf);
-        Console.WriteLine("Script errors: " + Host.errors.Count);
+        cargador.prefabPiezas = new[] { Bloque1(), Bloque8(), CubFuenteGB1() };
     }
 
     static GameObject Caja(string nombre, Vector3 posicion, Vector3 tamano, int capa)
@@ -83,28 +100,65 @@ public static class Program
         return prefab;
     }
 
-    static GameObject BloqueFijo()
+    /// <summary>A fountain block: a fixed block with the water of colour 1 (layer Objeto, tag color1) on its side towards x.</summary>
+    static GameObject Bloque1()
     {
-        GameObject prefab = Prefab("BloqueFijo");
+        GameObject prefab = Prefab("Bloque1");
         ControlFijo control = prefab.AddComponent<ControlFijo>();
         control.objeto = prefab.transform.Find("cubo").gameObject;
         control.materialFijo = new Material();
+        GameObject agua = Parte(prefab, "agua", new Vector3(10f, 0f, 0f));
+        agua.tag = "color1";
+        agua.layer = LayerMask.NameToLayer("Objeto");
+        agua.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
         return prefab;
     }
 
-    /// <summary>A movable straight piece open on sides 1 and 3, with its water control and MoveBloque.</summary>
+    /// <summary>
+    /// A movable straight piece open on sides 1 and 3, with MoveBloque and its water control: the
+    /// inlets, and the water's parts (planes, outlet spheres, cascades), as children of the control,
+    /// which ControlPieza makes at a tenth of the piece's scale. The water entering on one side leaves
+    /// by the sphere of the other, on layer Objeto.
+    /// </summary>
     static GameObject Bloque8()
     {
         GameObject agua = Host.MakePrefab(new GameObject("AguaControl"));
         agua.AddComponent<AguasControl3>();
         agua.AddComponent<AguaControl>();
+        foreach (string plano in new[] { "plano1", "plano2", "plano3", "plano4", "planoCentro", "planoCentro1" })
+        {
+            GameObject superficie = Parte(agua, plano, Vector3.zero, false);
+            superficie.AddComponent<scrollTest1>().rend = superficie.AddComponent<Renderer>();
+        }
+        for (int lado = 1; lado <= 4; lado++)
+        {
+            Parte(agua, "planoCas" + lado, Vector3.zero, false);
+            Parte(agua, "esferaCascada" + lado, Vector3.zero, false);
+            GameObject cascada = Parte(agua, "Cascada" + lado, Vector3.zero, false);
+            foreach (string parte in new[] { "esferaSalida", "esferaFiltrante", "plano", "planoCurvo", "planoFin" })
+                Parte(cascada, parte, Vector3.zero, false).AddComponent<Renderer>();
+            CascadaTest caida = cascada.AddComponent<CascadaTest>();
+            Rellenar(caida, cascada);
+            typeof(CascadaTest).GetField("cascada" + lado).SetValue(caida, true);
+        }
+        Vector3[] lados = { new Vector3(-1f, 0f, 0f), new Vector3(0f, 0f, 1f), new Vector3(1f, 0f, 0f), new Vector3(0f, 0f, -1f) };
+        for (int lado = 1; lado <= 4; lado++)
+        {
+            GameObject esfera = Parte(agua, "esfera" + lado, 130f * lados[lado - 1], false);
+            esfera.AddComponent<SphereCollider>().radius = 10f;
+            esfera.layer = LayerMask.NameToLayer("Objeto");
+        }
         for (int origen = 1; origen <= 4; origen++)
         {
-            GameObject entrada = new GameObject("Entrada" + origen);
-            entrada.transform.parent = agua.transform;
+            GameObject entrada = Parte(agua, "Entrada" + origen, 90f * lados[origen - 1]);
+            BoxCollider caja = entrada.AddComponent<BoxCollider>();
+            caja.size = new Vector3(20f, 20f, 20f);
+            caja.isTrigger = true;
             FuenteTest3 fuente = entrada.AddComponent<FuenteTest3>();
             fuente.origen = origen;
             fuente.Aguas = agua;
+            Rellenar(fuente, agua);
+            typeof(FuenteTest3).GetField("esf" + ((origen + 1) % 4 + 1)).SetValue(fuente, true);
         }
 
         GameObject prefab = Prefab("Bloque8");
@@ -136,15 +190,36 @@ public static class Program
         return prefab;
     }
 
-    /// <summary>The basin of colour 1 (FuenteCubetaB with its AguasControlB).</summary>
+    /// <summary>The basin of colour 1 (FuenteCubetaB with its AguasControlB): its trigger takes the water.</summary>
     static GameObject CubFuenteGB1()
     {
         GameObject prefab = Prefab("CubFuenteGB1");
+        BoxCollider caja = prefab.AddComponent<BoxCollider>();
+        caja.size = new Vector3(18f, 8f, 18f);
+        caja.isTrigger = true;
         prefab.AddComponent<AguasControlB>();
         FuenteCubetaB cubeta = prefab.AddComponent<FuenteCubetaB>();
         cubeta.Aguas = prefab;
         cubeta.colorCubeta = 1;
+        Rellenar(cubeta, prefab);
         return prefab;
+    }
+
+    static GameObject Parte(GameObject padre, string nombre, Vector3 local, bool activa = true)
+    {
+        GameObject parte = new GameObject(nombre);
+        parte.transform.parent = padre.transform;
+        parte.transform.localPosition = local;
+        parte.SetActive(activa);
+        return parte;
+    }
+
+    /// <summary>As the Inspector holds them: each prefab field a blank prefab, each other object field the part of its name.</summary>
+    static void Rellenar(MonoBehaviour script, GameObject partes)
+    {
+        foreach (FieldInfo campo in script.GetType().GetFields())
+            if (campo.FieldType == typeof(GameObject) && campo.GetValue(script) == null)
+                campo.SetValue(script, campo.Name.StartsWith("prefab") ? Host.MakePrefab(new GameObject(campo.Name)) : partes.transform.Find(campo.Name)?.gameObject);
     }
 
     static string Fija(GameObject pieza)

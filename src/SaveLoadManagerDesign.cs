@@ -36,6 +36,8 @@ public class SaveLoadManagerDesign : MonoBehaviour
         else
         {
             doCargarEscenaSolucion();
+            // A solution is shown once: the next level loaded is played.
+            UIManagerSelScript.var_solucion = 0;
         }
         // This runs after loading so the count includes every loaded Cub piece.
         ControladorJuego.requiredFuentes = contadorFuentes;

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
@@ -105,6 +106,15 @@ public class LevelPlayTests
         return pieza;
     }
 
+    /// <summary>The level scene's audio manager, with the click and the fountain sound.</summary>
+    static void Sonidos()
+    {
+        GameObject audio = new GameObject("AudioManager");
+        audio.SetActive(false);
+        audio.AddComponent<AudioManager>().sounds = new[] { new Sound2 { name2 = "SonidoFuente" }, new Sound2 { name2 = "Click" } };
+        audio.SetActive(true);
+    }
+
     static SaveLoadManagerDesign Cargador(params GameObject[] prefabs)
     {
         SaveLoadManagerDesign cargador = new GameObject("SaveLoadManager").AddComponent<SaveLoadManagerDesign>();
@@ -172,19 +182,21 @@ public class LevelPlayTests
     [Theory]
     [InlineData(1, 0, 0f)]    // level 1
     [InlineData(0, 0, 0f)]    // level 0 falls back to level 1's file
-    [InlineData(1, 1, 40f)]   // the solution of level 1
+    [InlineData(1, 1, 40f)]   // the solution of level 1: Bloque8 between the fountain block and the basin
     public void CargaElNivelUnoOSuSolucion(int nivel, int solucion, float bloqueZ)
     {
         Escena.Nueva();
         Estado(nivel);
         UIManagerSelScript.var_solucion = solucion;
-        Cargador(PrefabFijo("BloqueFijo"), PrefabBloque8(PrefabAguaControl()), PrefabCubeta());
+        Cargador(PrefabFijo("Bloque1"), PrefabBloque8(PrefabAguaControl()), PrefabCubeta());
 
         Host.Frame();
 
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Pieza").Length);
         Assert.Equal(1, ControladorJuego.requiredFuentes);
-        Assert.True(Pieza("BloqueFijo").GetComponent<ControlFijo>().esPiezaFija);
+        Assert.Equal(0, UIManagerSelScript.var_solucion);   // a solution is shown once
+        Assert.Equal(new Vector3(0f, 3.95f, 40f), Pieza("Bloque1").transform.position);
+        Assert.True(Pieza("Bloque1").GetComponent<ControlFijo>().esPiezaFija);
         Assert.False(Pieza("Bloque8").GetComponent<ControlPieza>().esPiezaFija);
         Assert.Equal(new Vector3(20f, 3.95f, bloqueZ), Pieza("Bloque8").transform.position);
         Assert.Equal(new Vector3(40f, 3.95f, 40f), Pieza("CubFuenteGB1").transform.position);
@@ -275,6 +287,7 @@ public class LevelPlayTests
     static GameObject NivelConCubeta(int nivel, int requeridas, out GameObject completo)
     {
         Estado(nivel);
+        Sonidos();
         ControladorJuego controlador = new GameObject("ControladorJuego").AddComponent<ControladorJuego>();
         completo = new GameObject("LevelComplete");
         completo.SetActive(false);
@@ -333,6 +346,82 @@ public class LevelPlayTests
         Host.Frames(3);
         Assert.Equal(0, ControladorJuego.numFuentes);
         Assert.Equal(0, cubeta.GetComponent<AguasControlB>().hayOrigen);
+        Assert.Empty(Host.errors);
+    }
+
+    // ---- the level screen's buttons, and the start ----
+
+    [Fact]
+    public void ElBotonDeSonidoCallaLaFuenteYLaSiguienteCubetaQueSeLlena()
+    {
+        Escena.Nueva();
+        GameObject cubeta = NivelConCubeta(3, 2, out _);
+        UIManagerScript.sonidoFuen = 1;
+        UIManagerScript nivel = new GameObject("UIManager").AddComponent<UIManagerScript>();
+        Host.Frame();
+        AudioSource fuente = GameObject.Find("Sound_0_SonidoFuente").GetComponent<AudioSource>();
+        GameObject agua = Agua(cubeta.transform.position);
+        Host.Frames(3);
+        Assert.True(fuente.isPlaying);
+
+        nivel.botonSonidoDown();
+        Assert.Equal(0, UIManagerScript.sonidoFuen);
+        Assert.False(fuente.isPlaying);
+        agua.transform.position = new Vector3(0f, 500f, 0f);
+        Host.Frames(3);
+        agua.transform.position = cubeta.transform.position;
+        Host.Frames(3);
+        Assert.Equal(1, ControladorJuego.numFuentes);
+        Assert.False(fuente.isPlaying);
+
+        nivel.botonSonidoDown();
+        Assert.Equal(1, UIManagerScript.sonidoFuen);
+        Assert.Empty(Host.errors);
+    }
+
+    /// <summary>The solution box's OK spends one of the player's three solutions and loads the level again as its solution; with none left nothing loads.</summary>
+    [Fact]
+    public void LaSolucionGastaUnaDeLasTresYCargaLaSolucion()
+    {
+        Escena.Nueva();
+        Estado(1);
+        UIManagerScript nivel = null;
+        Host.sceneLoaded = escena =>
+        {
+            Sonidos();
+            Cargador(PrefabFijo("Bloque1"), PrefabBloque8(PrefabAguaControl()), PrefabCubeta());
+            nivel = new GameObject("UIManager").AddComponent<UIManagerScript>();
+        };
+        SceneManager.LoadScene("Levely5");
+        Host.Frame();
+        Assert.Equal(0f, Pieza("Bloque8").transform.position.z);
+
+        for (int quedan = 2; quedan >= 0; quedan--)
+        {
+            nivel.botonSolucionDown();
+            Host.Frame();
+            Assert.Equal(40f, Pieza("Bloque8").transform.position.z);
+            Assert.Equal(quedan, PlayerPrefs.GetInt("NumSoluciones"));
+        }
+        UIManagerScript ultimo = nivel;
+        nivel.botonSolucionDown();
+        Host.Frame();
+        Assert.Same(ultimo, nivel);
+        Assert.Equal(0, UIManagerSelScript.var_solucion);
+        Assert.Empty(Host.errors);
+    }
+
+    /// <summary>The start: level 1 chosen on the level select screen, its block dragged between the fountain and the basin.</summary>
+    [Fact]
+    public void ElEjemploTerminaElNivelUno()
+    {
+        Escena.Nueva();
+        Estado(0);
+        Program.Main();
+        Assert.Equal(1, ControladorJuego.nivelActual);
+        Assert.Equal(1, ControladorJuego.numFuentes);
+        Assert.True(ControladorJuego.stopLevel);
+        Assert.Equal(1, PlayerPrefs.GetInt("levelMaxP1"));
         Assert.Empty(Host.errors);
     }
 

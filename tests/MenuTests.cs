@@ -3,6 +3,7 @@ using System.Reflection;
 using GreenPepperFreedom.ADSDK;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
@@ -229,6 +230,31 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
+    /// <summary>The level screen's store button: the store's back button returns to the level scene it was pressed in.</summary>
+    [Theory]
+    [InlineData("Levely5", 2)]
+    [InlineData("Levely5_6x6", 3)]
+    [InlineData("Levely5_7x7", 4)]
+    [InlineData("Levely5_basic", 5)]
+    public void Tienda_DesdeUnNivelVuelveASuEscena(string escena, int numero)
+    {
+        Escena.Nueva();
+        ReiniciarTienda();
+        UIManagerStoreScript tienda = null;
+        Host.sceneLoaded = cargada => { if (cargada == "Store") { tienda = Tienda(); } };
+        SceneManager.LoadScene(escena);
+        Sonidos();
+        UIManagerScript nivel = Nuevo<UIManagerScript>("UIManager");
+        Host.Frame();
+
+        nivel.botonStoreDown();
+        Host.Frame();
+        Assert.Equal(numero, UIManagerSelScript0.callingScene);
+        tienda.botonBackDown();
+        Assert.Equal(escena, Application.loadedLevelName);
+        Assert.Empty(Host.errors);
+    }
+
     [Fact]
     public void Tienda_ConGrandeYEstanques6BloqueaTambienElSeptimoYMuestraDisenoYVuelveAlNivel()
     {
@@ -451,6 +477,43 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
+    /// <summary>
+    /// A level's button: the level's global number, its pack's scene (where a missing level file
+    /// loads nothing), and the panel in view back on return.
+    /// </summary>
+    [Theory]
+    [InlineData(2, 3, 53, "Levely5")]
+    [InlineData(6, 1, 251, "Levely5_6x6")]
+    [InlineData(8, 50, 400, "Levely5_7x7")]
+    [InlineData(10, 2, 452, "Levely5_basic")]
+    public void Seleccion_ElBotonDeUnNivelLoCargaEnLaEscenaDeSuPaqueteYGuardaElPanel(int parte, int nivel, int global, string escena)
+    {
+        Escena.Nueva();
+        UIManagerSelScript0.parte = parte;
+        UIManagerSelScript.ventana = 4;
+        UIManagerSelScript.var_solucion = 1;
+        ControladorJuego.requiredFuentes = 7;
+        Host.sceneLoaded = cargada => { if (cargada != "SelLevel1") Nuevo<SaveLoadManagerDesign>("SaveLoadManager").prefabPiezas = new GameObject[0]; };
+        Musica0();
+        UIManagerSelScript seleccion = Nuevo<UIManagerSelScript>("UIManager");
+        Host.Frame();
+
+        seleccion.botonLevelDown(nivel);
+        Host.Frame();
+        Assert.Equal(escena, Application.loadedLevelName);
+        Assert.Equal(global, ControladorJuego.nivelActual);
+        Assert.Equal(0, UIManagerSelScript.var_solucion);
+        Assert.Equal(0, ControladorJuego.requiredFuentes);
+
+        UIManagerSelScript.ventana = 1;
+        SceneManager.LoadScene("SelLevel1");
+        SwipeHandler1 swipe = Paneles();
+        Host.Frame();
+        Assert.Equal(4, UIManagerSelScript.ventana);
+        Assert.Equal(-1200f, swipe.paneles.position.x);
+        Assert.Empty(Host.errors);
+    }
+
     [Fact]
     public void Paneles_UnArrastreLentoVuelveAlPanelDeSalida()
     {
@@ -487,7 +550,7 @@ public class MenuTests
         Assert.True(Fuente("Sound_1_Chill").isPlaying);
         Assert.Equal(0.5f, Fuente("Sound_2_Musica").volume);
 
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Settings");
+        SceneManager.LoadScene("Settings");
         Host.Frame();
         Assert.Same(primera, AudioManager0.instance);
         Assert.True(segunda == null);
@@ -495,7 +558,7 @@ public class MenuTests
         Assert.True(Fuente("Sound_0_Click").isPlaying);
         Assert.Equal(0.2f, Fuente("Sound_0_Click").volume);
 
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Levely5_basic");
+        SceneManager.LoadScene("Levely5_basic");
         Host.Frame();
         Assert.True(primera == null);
         Assert.Null(GameObject.Find("Sound_1_Chill"));
@@ -526,7 +589,7 @@ public class MenuTests
         Assert.True(Fuente("Sound_0_Chill").isPlaying);
         Assert.Equal(0.5f, Fuente("Sound_0_Chill").volume);
 
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Levely5");
+        SceneManager.LoadScene("Levely5");
         Host.Frame();
         Assert.Same(primero, AudioManager.instance);
         Assert.True(segundo == null);
@@ -536,7 +599,7 @@ public class MenuTests
         Assert.False(Fuente("Sound_0_Chill").isPlaying);
         AudioManager.instance.StopSound("Nada");
 
-        UnityEngine.SceneManagement.SceneManager.LoadScene("SelLevel1");
+        SceneManager.LoadScene("SelLevel1");
         Host.Frame();
         Assert.True(primero == null);
         Assert.Null(GameObject.Find("Sound_1_Click"));
