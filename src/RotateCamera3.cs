@@ -28,7 +28,7 @@ public class RotateCamera3 : MonoBehaviour
             }
             else
             {
-                if (wantedRotationAngle - currentRotationAngle <3)
+                if (Mathf.Abs(wantedRotationAngle - currentRotationAngle) <3)
                 {
                     UIManagerScript.giroDerecha = false;
                     check = true;
@@ -49,7 +49,7 @@ public class RotateCamera3 : MonoBehaviour
             }
             else
             {
-                if (wantedRotationAngle - currentRotationAngle > -3)
+                if (Mathf.Abs(wantedRotationAngle - currentRotationAngle) < 3)
                 {
                     UIManagerScript.giroIzda = false;
                     check = true;

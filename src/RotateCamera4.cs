@@ -38,7 +38,7 @@ public class RotateCamera4 : MonoBehaviour
                 check = false;
                 UIManagerScriptDesign.giroIzda = false;
             }
-            else if (wantedRotationAngle - currentRotationAngle < 3f)
+            else if (Mathf.Abs(wantedRotationAngle - currentRotationAngle) < 3f)
             {
                 UIManagerScriptDesign.giroDerecha = false;
                 check = true;
@@ -57,7 +57,7 @@ public class RotateCamera4 : MonoBehaviour
                 check = false;
                 UIManagerScriptDesign.giroDerecha = false;
             }
-            else if (wantedRotationAngle - currentRotationAngle > -3f)
+            else if (Mathf.Abs(wantedRotationAngle - currentRotationAngle) < 3f)
             {
                 UIManagerScriptDesign.giroIzda = false;
                 check = true;

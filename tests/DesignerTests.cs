@@ -223,6 +223,15 @@ public class DesignerTests
         Assert.Equal(0f, vista.wantedRotationAngle);
         Cerca(new Vector3(0, 0, 1), vista.transform.rotation * new Vector3(0, 0, 1));
         Assert.False(UIManagerScriptDesign.giroIzda);
+
+        // Slower: a left turn asked for while a right turn is under way follows it.
+        vista.speed = 5f;
+        ui.RotacionDerecha();
+        Host.Frames(5);
+        ui.RotacionIzquierda();
+        Host.Frames(200);
+        Assert.Equal(0f, vista.wantedRotationAngle);
+        Assert.False(UIManagerScriptDesign.giroDerecha || UIManagerScriptDesign.giroIzda);
     }
 
     [Theory]

@@ -247,6 +247,14 @@ public class DragAndViewTests
         Host.Frames(100);
         Assert.False(UIManagerScript.giroIzda);
         Assert.Equal(0f, Guinada(tablero.transform), 1);
+
+        // A left turn asked for while a right turn is under way follows it.
+        ui.RotacionDerecha();
+        Host.Frames(5);
+        ui.RotacionIzquierda();
+        Host.Frames(200);
+        Assert.False(UIManagerScript.giroDerecha || UIManagerScript.giroIzda);
+        Assert.Equal(0f, Guinada(tablero.transform), 1);
     }
 
     [Fact]
