@@ -123,6 +123,7 @@ public class SwipeHandler1: MonoBehaviour {
 			if(Input.GetTouch (0).phase == TouchPhase.Canceled)
 			{
 				SW = false;
+				hayClick = false;
 			}
 			if(Input.GetTouch (0).phase == TouchPhase.Stationary)
 			{
@@ -130,9 +131,9 @@ public class SwipeHandler1: MonoBehaviour {
 			}
 			if(Input.GetTouch (0).phase == TouchPhase.Ended)
 			{
+				hayClick = false;
 				if(SW && handleFlicks)
 				{
-					hayClick = false;
 					Vector2 end = Input.GetTouch (0).position;
 					endpos = new Vector3 (end.x, 0, end.y);
 					
@@ -167,7 +168,7 @@ public class SwipeHandler1: MonoBehaviour {
 
 		// After a release without a flick, posicionFinal is unchanged, so the row eases back to
 		// the panel it started on.
-		if (SW & !hayClick) {
+		if (!hayClick) {
 			paneles.position = Vector3.Lerp (paneles.position,posicionFinal,smoothSpeed*Time.deltaTime);
 			
 			

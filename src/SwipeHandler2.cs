@@ -169,15 +169,16 @@ public class SwipeHandler2 : MonoBehaviour
                     {
                         SW = false;
                         finished = true;
+                        hayClick = false;
                     }
 
                     if (t.phase == TouchPhase.Ended)
                     {
+                        hayClick = false;
                         // A flick needs at least one Moved frame; a tap that ends without moving
                         // never changes the snap target.
                         if (SW && handleFlicks)
                         {
-                            hayClick = false;
 
 
                             endpos = new Vector3(Input.GetTouch(0).position.x, 0, Input.GetTouch(0).position.y);
@@ -227,9 +228,9 @@ public class SwipeHandler2 : MonoBehaviour
 
         }
 
-        // Easing toward rotationFinal only runs while SW stays true after release; any Stationary
-        // or Canceled phase clears SW, and a later Began also clears it, so the ease stops there.
-        if (SW && !hayClick)
+        // Once the finger is lifted or the touch cancelled, the rig eases toward rotationFinal,
+        // also after a pause (a Stationary phase) that ruled out a flick.
+        if (!hayClick)
         {
             // LerpAngle takes the shorter way around, so a target of -90 and a current yaw of 350
             // ease through 360 and do not spin the long way.

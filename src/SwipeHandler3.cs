@@ -155,13 +155,14 @@ public class SwipeHandler3 : MonoBehaviour
                     {
                         SW = false;
                         finished = true;
+                        hayClick = false;
                     }
 
                     if (t.phase == TouchPhase.Ended)
                     {
+                        hayClick = false;
                         if (SW && handleFlicks)
                         {
-                            hayClick = false;
 
                             endpos = new Vector3(Input.GetTouch(0).position.x, 0, Input.GetTouch(0).position.y);
                             // doComprobarGiro reads startpos and endpos, so endpos must be set
@@ -215,10 +216,8 @@ public class SwipeHandler3 : MonoBehaviour
 
         }
         //da el giro
-        if (SW & !hayClick)
+        if (!hayClick)
         {
-            // Easing only continues while SW is true, so a Stationary phase at release freezes the
-            // rig where it stands.
             EsferaCamera.eulerAngles = new Vector3(0, Mathf.LerpAngle(EsferaCamera.eulerAngles.y, rotationFinal.y, smoothSpeed * Time.deltaTime), 0);
 
         }

@@ -352,6 +352,29 @@ public class DragAndViewTests
     }
 
     [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SwipeHandlers_UnArrastreConPausaAlSoltarVuelveAlGiroDeAntes(bool tercero)
+    {
+        Escena.Nueva();
+        ReiniciarEstaticos();
+        Transform soporte = SoporteDeCamara(tercero);
+
+        TouchPhase[] fases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Stationary, TouchPhase.Ended };
+        float[] xs = { 400f, 600f, 800f, 800f, 800f };
+        for (int i = 0; i < fases.Length; i++)
+        {
+            Host.touches.Clear();
+            Host.touches.Add(new Touch { fingerId = 0, phase = fases[i], position = new Vector2(xs[i], 500f) });
+            Host.mousePosition = new Vector2(xs[i], 500f);
+            Host.Frame();
+        }
+        Host.touches.Clear();
+        Host.Frames(200);
+        Assert.Equal(0f, Guinada(soporte), 1);
+    }
+
+    [Theory]
     [InlineData(true, 500f)]
     [InlineData(false, 20f)]
     public void SwipeHandler2_NoGiraMientrasSeMueveUnBloqueNiFueraDeEntrada(bool bloqueMoviendose, float alturaDelDedo)

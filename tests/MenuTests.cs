@@ -534,6 +534,26 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
+    [Theory]
+    [InlineData(TouchPhase.Ended)]
+    [InlineData(TouchPhase.Canceled)]
+    public void Paneles_TrasUnaPausaOUnToqueCanceladoVuelvenAlPanelDeSalida(TouchPhase fin)
+    {
+        Escena.Nueva();
+        UIManagerSelScript0.parte = 1;
+        PlayerPrefs.SetInt("panelP1", 2);
+        SwipeHandler1 swipe = Paneles();
+        Host.Frame();
+        Toque(TouchPhase.Began, 700);
+        Toque(TouchPhase.Moved, 400);
+        Toque(TouchPhase.Stationary, 400);
+        Toque(fin, 400);
+        Host.touches.Clear();
+        Host.Frames(100);
+        Assert.Equal(2, UIManagerSelScript.ventana);
+        Assert.Equal(-400f, swipe.paneles.position.x, 1);
+    }
+
     // ---------- 5. music and sounds ----------
 
     [Fact]
