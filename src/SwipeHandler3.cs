@@ -142,6 +142,11 @@ public class SwipeHandler3 : MonoBehaviour
                             EsferaCamera.eulerAngles = new Vector3(0, EsferaCamera.eulerAngles.y + degree, 0);
 
                         }
+                        // As the mouse path does with the axis deltas, the quadrant check for the
+                        // flick uses this frame's move.
+                        mouseMove1 = currentPos.x - oldpos.x;
+                        mouseMove2 = currentPos.z - oldpos.z;
+                        doComprobarGiro1();
                         oldpos = currentPos;
 
                     }
@@ -168,9 +173,7 @@ public class SwipeHandler3 : MonoBehaviour
                             // doComprobarGiro reads startpos and endpos, so endpos must be set
                             // before this call.
                             doComprobarGiro();
-                            // permitidoGiro1 is only recomputed in the mouse path, so on touch it
-                            // keeps its last value; if it was left false, every touch flick is
-                            // ignored.
+                            // permitidoGiro1 holds the check of the last Moved frame.
                             if (permitidoGiro && permitidoGiro1)
                             {
                                 finalPosition = endpos - startpos;
@@ -360,8 +363,8 @@ public class SwipeHandler3 : MonoBehaviour
        
     }
     /// <summary>
-    /// Same quadrant rules as doComprobarGiro, using this frame's mouse axis deltas in place of the
-    /// end-minus-start offset; a zero on either axis never blocks.
+    /// Same quadrant rules as doComprobarGiro, using this frame's pointer move (mouse axis deltas,
+    /// or a touch's move) in place of the end-minus-start offset; a zero on either axis never blocks.
     /// </summary>
     public void doComprobarGiro1()
     {

@@ -304,7 +304,6 @@ public class DragAndViewTests
             manejador.EsferaCamera = soporte;
             manejador.multiplicador = 1f;
             manejador.smoothSpeed = 5f;
-            manejador.permitidoGiro1 = true;
             manejador.flickType = SwipeHandler3.FlickType.MoveOne;
         }
         else
