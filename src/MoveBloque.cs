@@ -592,9 +592,12 @@ public class MoveBloque : MonoBehaviour
             ratonY = Input.mousePosition.y;
 
             // Without a hit, the block is placed directly at the last known target, without arriba
-            // and without smoothing.
+            // and without smoothing; before this drag's first board hit there is none, so it stays.
             hitPosition1 = new Vector3(hitx + orix, hity + oriy, hitz + oriz);
-            getTarget.transform.parent.position = hitPosition1;
+            if (faseA == false)
+            {
+                getTarget.transform.parent.position = hitPosition1;
+            }
         }
 
         ratonx = Input.mousePosition.x;

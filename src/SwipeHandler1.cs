@@ -111,7 +111,7 @@ public class SwipeHandler1: MonoBehaviour {
 					// A leftward drag gives a positive value, which lowers paneles x so the row
 					// follows the finger. The net scale is 0.08: a 100 px move at deltaTime 0.016
 					// shifts it 0.128 units.
-					float currentmmove = deltaPos.x < 0 ? deltaPos.magnitude * Time.deltaTime : -(deltaPos.magnitude * Time.deltaTime);
+					float currentmmove = -(deltaPos.x * Time.deltaTime);
 					
 					currentmmove *= 0.2f;
 					float autxt = currentmmove * .4f;

@@ -592,8 +592,8 @@ public class UIManagerScriptDesign : MonoBehaviour
                 
 
                 // Only pieces whose prefab name has "Cub" or "CuF" are renamed with the colour
-                // suffix. numCol is reset after use so a later, uncoloured placement does not
-                // inherit the suffix.
+                // suffix. numCol is reset after use, and after every placement, so a later,
+                // uncoloured placement does not inherit the suffix.
                 if (prefabPieza1.name.Contains("Cub") || (prefabPieza1.name.Contains("CuF")))
                 {
                     if (numCol != 0)
@@ -863,7 +863,7 @@ public class UIManagerScriptDesign : MonoBehaviour
 
             num++;
         }
-
+        numCol = 0;
 
     }
 
