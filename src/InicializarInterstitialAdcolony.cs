@@ -1,11 +1,13 @@
 /*
  * Loads and shows AdColony interstitial and rewarded ads through one shared set of SDK callbacks.
- * The static opcion value tells the two kinds apart: 1 means the interstitial zone and 2 means the
- * rewarded zone. Start configures the SDK, hooks the callbacks, then requests whichever kind the
- * saved network settings select. The callbacks write static state codes and raise the matching
- * cambiado flag so other scripts can poll them, and PlayAdInt and PlayAdRew show the cached ads.
- * opcion is set just before every request or show, and each callback assumes the most recent call
- * still owns it.
+ * The load and expiry callbacks tell the two kinds apart by the ad's zone: zoneId1 is the
+ * interstitial zone and zoneId2 the rewarded zone. Start configures the SDK, hooks the callbacks,
+ * then requests whichever kind the saved network settings select. The callbacks write static state
+ * codes and raise the matching cambiado flag so other scripts can poll them, and PlayAdInt and
+ * PlayAdRew show the cached ads. The static opcion value (1 interstitial, 2 rewarded) is set just
+ * before every request or show, and the open and close callbacks assume the most recent call still
+ * owns it.
+ * OnDestroy unhooks the callbacks, so a scene loaded again does not leave its old handlers behind.
  */
 using System;
 using UnityEngine;
@@ -68,16 +70,29 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
     private bool granted;
 
     /// <summary>
-    /// 1 or 2, written before each request or show and read by every callback to route the result.
+    /// 1 or 2, written before each request or show and read by the open and close callbacks to route
+    /// them.
     /// </summary>
     public static int opcion;
 
     /// <summary>
-    /// Static and built only once, so every instance subscribes the same delegate object.
+    /// Static and built only once, so every instance subscribes the same delegate object; it reads
+    /// the zone ids of the instance that built it.
     /// </summary>
     private static Action<AdColony.InterstitialAd> expiringHandler;
 
     private static Action<AdColony.InterstitialAd> openedHandler;
+
+    /// <summary>
+    /// This instance's own handlers, kept so that OnDestroy can unhook them.
+    /// </summary>
+    private Action<AdColony.InterstitialAd> requestHandler;
+
+    private Action<string> requestFailedHandler;
+
+    private Action<AdColony.InterstitialAd> closedHandler;
+
+    private Action<string, bool, string, int> rewardHandler;
 
     public InicializarInterstitialAdcolony()
     {
@@ -95,7 +110,7 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
         network = PlayerPrefs.GetInt("network", 0);
         rewnetwork = PlayerPrefs.GetInt("rewnetwork", 0);
         // The interstitial goes first; if a rewarded network is also chosen, its request is
-        // chained from the interstitial's load callback.
+        // chained from the interstitial's load or failed-load callback.
         if (network == 3 || network == 4 || network == 5)
         {
             opcion = 1;
@@ -123,10 +138,11 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
 
     public void RegisterForAdsCallbacks()
     {
-        // One handler receives both zones' ads, so opcion decides which cache and flags it fills.
-        AdColony.Ads.OnRequestInterstitial += delegate(AdColony.InterstitialAd ad)
+        // One handler receives both zones' ads, so the ad's zone decides which cache and flags it
+        // fills.
+        requestHandler = delegate(AdColony.InterstitialAd ad)
         {
-            if (opcion == 1)
+            if (ad.ZoneId == zoneId1)
             {
                 _ad = ad;
                 IsAdAvailable = true;
@@ -153,13 +169,23 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
                 estadoRewarded = 1;
             }
         };
+        AdColony.Ads.OnRequestInterstitial += requestHandler;
+        // An interstitial zone that fills nothing still lets the chained rewarded request go out.
+        requestFailedHandler = delegate(string zoneId)
+        {
+            if (zoneId == zoneId1 && (rewnetwork == 3 || rewnetwork == 4 || rewnetwork == 5) && !IsAdAvailable0)
+            {
+                RequestAdRew();
+            }
+        };
+        AdColony.Ads.OnRequestInterstitialFailedWithZone += requestFailedHandler;
         if (expiringHandler == null)
         {
             expiringHandler = delegate(AdColony.InterstitialAd ad)
             {
                 // Requests the same zone again at once so the expiring ad is replaced.
                 AdColony.Ads.RequestInterstitialAd(ad.ZoneId, null);
-                if (opcion == 1)
+                if (ad.ZoneId == zoneId1)
                 {
                     IsAdAvailable = false;
                     estadoInterstitial = 3;
@@ -191,10 +217,8 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
         AdColony.Ads.OnOpened += openedHandler;
         // Every close requests a new ad of the same kind, so a cached ad is ready again for the
         // next show.
-        AdColony.Ads.OnClosed += delegate
+        closedHandler = delegate
         {
-            IsAdAvailable = false;
-            estadoInterstitial = 2;
             if (opcion == 1)
             {
                 IsAdAvailable = false;
@@ -220,11 +244,23 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
                 granted = false;
             }
         };
-        AdColony.Ads.OnRewardGranted += delegate
+        AdColony.Ads.OnClosed += closedHandler;
+        rewardHandler = delegate
         {
             estadoRewarded = 2;
             granted = true;
         };
+        AdColony.Ads.OnRewardGranted += rewardHandler;
+    }
+
+    private void OnDestroy()
+    {
+        AdColony.Ads.OnRequestInterstitial -= requestHandler;
+        AdColony.Ads.OnRequestInterstitialFailedWithZone -= requestFailedHandler;
+        AdColony.Ads.OnExpiring -= expiringHandler;
+        AdColony.Ads.OnOpened -= openedHandler;
+        AdColony.Ads.OnClosed -= closedHandler;
+        AdColony.Ads.OnRewardGranted -= rewardHandler;
     }
 
     public void RequestAdInt()

@@ -611,10 +611,11 @@ public class MenuTests
     /// <summary>The ad service's callbacks hooked by earlier tests' scenes are dropped, and the cached ads with them.</summary>
     static InicializarInterstitialAdcolony AnunciosAdColony(int red, int redPremio)
     {
-        foreach (string evento in new[] { "OnRequestInterstitial", "OnExpiring", "OnOpened", "OnClosed", "OnRewardGranted" })
+        foreach (string evento in new[] { "OnRequestInterstitial", "OnRequestInterstitialFailedWithZone", "OnExpiring", "OnOpened", "OnClosed", "OnRewardGranted" })
         {
             typeof(AdColony.Ads).GetField(evento, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
+        AdColony.Ads.unfilled = new string[0];
         InicializarInterstitialAdcolony._ad = null;
         InicializarInterstitialAdcolony._ad1 = null;
         InicializarInterstitialAdcolony.IsAdAvailable = false;
@@ -650,7 +651,39 @@ public class MenuTests
         InicializarInterstitialAdcolony.PlayAdRew();
         Host.Frame();
         Assert.Equal(4, InicializarInterstitialAdcolony.estadoRewarded);
+        Assert.True(InicializarInterstitialAdcolony.IsAdAvailable);
+        Assert.Equal(1, InicializarInterstitialAdcolony.estadoInterstitial);
         Host.Frames(2);
+        Assert.Equal(1, InicializarInterstitialAdcolony.estadoRewarded);
+
+        // The interstitial expires after the rewarded request: its own flags clear and its
+        // replacement is cached as an interstitial.
+        AdColony.Ads.Expire(InicializarInterstitialAdcolony._ad);
+        Assert.Equal(3, InicializarInterstitialAdcolony.estadoInterstitial);
+        Assert.True(InicializarInterstitialAdcolony.IsAdAvailable0);
+        Host.Frame();
+        Assert.True(InicializarInterstitialAdcolony.IsAdAvailable);
+
+        // The rewarded ad is shown while the next interstitial is still being requested.
+        InicializarInterstitialAdcolony.PlayAdInt();
+        Host.Frame();
+        InicializarInterstitialAdcolony.PlayAdRew();
+        Host.Frame();
+        Assert.True(InicializarInterstitialAdcolony.IsAdAvailable);
+        Assert.Equal(anuncios.zoneId1, InicializarInterstitialAdcolony._ad.ZoneId);
+        Assert.Equal(4, InicializarInterstitialAdcolony.estadoRewarded);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void AnunciosAdColony_SiElInterstitialNoLlegaSePideElPremio()
+    {
+        Escena.Nueva();
+        InicializarInterstitialAdcolony anuncios = AnunciosAdColony(3, 4);
+        AdColony.Ads.unfilled = new[] { anuncios.zoneId1 };
+        Host.Frames(3);
+        Assert.False(InicializarInterstitialAdcolony.IsAdAvailable);
+        Assert.True(InicializarInterstitialAdcolony.IsAdAvailable0);
         Assert.Equal(1, InicializarInterstitialAdcolony.estadoRewarded);
         Assert.Empty(Host.errors);
     }
@@ -672,6 +705,17 @@ public class MenuTests
         Assert.Equal(1, InicializarInterstitialAdcolony.estadoInterstitial);
         Assert.NotSame(caducado, InicializarInterstitialAdcolony._ad);
         Assert.True(InicializarInterstitialAdcolony.IsAdAvailable);
+
+        // The scene is loaded again: the old scene's handlers are gone, so an expiring ad is
+        // asked for once.
+        SceneManager.LoadScene("Menu");
+        Nuevo<InicializarInterstitialAdcolony>("Ads").label1 = Nuevo<Text>("label");
+        Host.Frames(2);
+        int pedidos = 0;
+        AdColony.Ads.OnRequestInterstitial += delegate { pedidos++; };
+        AdColony.Ads.Expire(InicializarInterstitialAdcolony._ad);
+        Host.Frame();
+        Assert.Equal(1, pedidos);
         Assert.Empty(Host.errors);
     }
 

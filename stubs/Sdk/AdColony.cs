@@ -1,6 +1,6 @@
 // Plain stand-in for the AdColony ad service, which can't be had here: requests load an ad of the
-// zone on the next frame and showing it opens and, on the next frame, closes it, through the
-// callbacks that the scripts hook.
+// zone (or, for a zone left unfilled, fail) on the next frame and showing it opens and, on the next
+// frame, closes it, through the callbacks that the scripts hook.
 using System;
 using UnityStandIn;
 
@@ -28,6 +28,7 @@ namespace AdColony
     public static class Ads
     {
         public static event Action<InterstitialAd> OnRequestInterstitial;
+        public static event Action<string> OnRequestInterstitialFailedWithZone;
         public static event Action<InterstitialAd> OnExpiring;
         public static event Action<InterstitialAd> OnOpened;
         public static event Action<InterstitialAd> OnClosed;
@@ -35,6 +36,9 @@ namespace AdColony
 
         /// <summary>Zones set by Configure; requests for other zones load nothing.</summary>
         public static string[] zones = new string[0];
+
+        /// <summary>Zones the host leaves without an ad to give: their requests fail.</summary>
+        public static string[] unfilled = new string[0];
 
         public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
         {
@@ -49,6 +53,11 @@ namespace AdColony
         {
             if (Array.IndexOf(zones, zoneId) < 0)
             {
+                return;
+            }
+            if (Array.IndexOf(unfilled, zoneId) >= 0)
+            {
+                Host.RunNextFrame(() => OnRequestInterstitialFailedWithZone?.Invoke(zoneId));
                 return;
             }
             InterstitialAd ad = new InterstitialAd { ZoneId = zoneId, rewarded = adOptions != null };

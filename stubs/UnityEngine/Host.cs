@@ -384,6 +384,7 @@ namespace UnityStandIn
 
         static void Unregister(Component c)
         {
+            if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy");
             c.destroyed = true;
             components.Remove(c);
             invokes.RemoveAll(e => ReferenceEquals(e.target, c));
