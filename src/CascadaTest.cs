@@ -221,8 +221,8 @@ public class CascadaTest : MonoBehaviour {
 	{
         if (instanciar)
         {
-            // Only altura 0 reaches this branch; doProcess sends lower heights to
-            // doCaminoBloqueado.
+            // doProcess sends only heights above 0 here, so this branch is not reached;
+            // doCaminoBloqueado handles altura 0 and -1.
             if (altura < 1)
             {
                 if (planoFin != null)
@@ -442,8 +442,8 @@ public class CascadaTest : MonoBehaviour {
     }
     void doCaminoBloqueado()
     {
-        // Only a missing floor shows the end plane here; at altura 0 doControlCascada has already
-        // done it.
+        // Only a missing floor shows the end plane and keeps it; at altura 0 it goes after the
+        // same delay as after a teardown.
         if (altura == -1)
         {
             if (color == 1) planoFin.GetComponent<Renderer>().material = materialColor1;
@@ -452,6 +452,11 @@ public class CascadaTest : MonoBehaviour {
             if (color == 4) planoFin.GetComponent<Renderer>().material = materialColor4;
             planoFin.SetActive(true);
             desactivar = false;
+        }
+        else
+        {
+            desactivar = true;
+            Invoke("doDesactivarPlanoFin", 3.0f);
         }
         if (cascada1)
         {

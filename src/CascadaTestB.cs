@@ -127,12 +127,17 @@ public class CascadaTestB : MonoBehaviour
             if (cascada != null)
             {
                 Destroy(cascada);
+                esferaSalida.SetActive(false);
             }
 
             if (altura != 0)
             {
                 instanciar = true;
                 doControlCascada();
+            }
+            else if (planoFin != null)
+            {
+                planoFin.SetActive(false);
             }
 
             altura_old = altura;
@@ -221,7 +226,7 @@ public class CascadaTestB : MonoBehaviour
         {
 
             // Height -1 shows the end plane in the current colour instead of a waterfall; cascada
-            // stays null and the exit marker is left untouched.
+            // stays null and the exit marker stays hidden.
             if (altura == -1)
             {
 

@@ -396,6 +396,32 @@ public class WaterFlowTests
 		Assert.False(cascada.esferaSalida.activeSelf);
 	}
 
+	[Theory]
+	[InlineData(typeof(CascadaTest))]
+	[InlineData(typeof(CascadaTestB))]
+	public void CascadaQueSeQuedaSinSueloApagaSuSalidaYQuitaElFinCuandoLlegaSueloASuAltura(Type tipo)
+	{
+		Escena.Nueva();
+		MonoBehaviour cascada = Cascada(tipo, null, Vector3.zero, 1);
+		GameObject fin = Campo<GameObject>(cascada, "planoFin"), salida = Campo<GameObject>(cascada, "esferaSalida");
+		GameObject suelo = Suelo(new Vector3(-20f, -16f, 0f));
+		cascada.gameObject.SetActive(true);
+		Host.Frames(60);
+		Assert.True(salida.activeSelf);
+
+		suelo.SetActive(false);
+		Host.Frames(200);
+		Assert.True(fin.activeSelf);
+		Assert.False(salida.activeSelf);
+
+		suelo.transform.position = new Vector3(-20f, 0f, 0f);
+		suelo.SetActive(true);
+		Host.Frames(200);
+		Assert.Equal(0, Campo<int>(cascada, "altura"));
+		Assert.False(fin.activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
 	[Fact]
 	public void CascadaDeUnPrefabMideJuntoASuPropioLado()
 	{
