@@ -154,6 +154,8 @@ public class ControlGrifo : MonoBehaviour {
 			check2=true;
 			check3=true;
 			check4=true;
+			// Markers still queued from the last hit would light up with no water flowing.
+			CancelInvoke();
 		}
 
 	}

@@ -1064,7 +1064,7 @@ public class FuenteTest1 : MonoBehaviour
         }
         if (origen == 4)
         {
-            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, -10f), Quaternion.Euler(0f, 90f, 0f));
+            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, -10f), Quaternion.Euler(0f, 90f, -90f));
             Agua3.transform.parent = this.transform;
             Agua3.transform.localPosition = new Vector3(0f, -0.75f, -10f);
         }

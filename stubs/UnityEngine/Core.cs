@@ -219,6 +219,7 @@ namespace UnityEngine
     {
         [NoCopy] internal bool awoken, started, enabledState;
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
+        public void CancelInvoke() => Host.CancelInvokes(this);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

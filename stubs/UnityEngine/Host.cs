@@ -290,6 +290,8 @@ namespace UnityStandIn
         internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
             => invokes.Add(new InvokeEntry { target = mb, method = method, due = time + delay, seq = invokeSeq++ });
 
+        internal static void CancelInvokes(MonoBehaviour mb) => invokes.RemoveAll(e => e.target == mb);
+
         static void RunInvokes()
         {
             var due = invokes.Where(e => e.due <= time + 1e-6).OrderBy(e => e.due).ThenBy(e => e.seq).ToList();
