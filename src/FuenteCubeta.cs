@@ -80,6 +80,7 @@ public class FuenteCubeta : MonoBehaviour {
 		if (activarDiferido && agscr.hayOrigen==0)
 		{
 			doInstanciarAgua();
+			CancelInvoke("doDesactivarEsfera");
 			Invoke("doActivarEsfera",espera);
 			activarDiferido = false;
 		}
@@ -129,6 +130,9 @@ public class FuenteCubeta : MonoBehaviour {
 			// been created.
 			if(!activarDiferido)
 			{
+				// A hide still pending from a leave less than a second ago would switch off what
+				// this entry lights.
+				CancelInvoke("doDesactivarEsfera");
 				Invoke("doActivarEsfera",espera);
 			}
 

@@ -81,6 +81,7 @@ public class FuenteCubetaA : MonoBehaviour {
 		// water and schedules the spheres the same way OnTriggerEnter would have.
 		if ((activarDiferido) && (agscr.hayOrigen==0))
 		{doInstanciarAgua();
+			CancelInvoke("doDesactivarEsfera");
 			Invoke("doActivarEsfera",espera);
 			activarDiferido=false;
 		}
@@ -132,6 +133,9 @@ public class FuenteCubetaA : MonoBehaviour {
 			// When deferred, the sphere activation is scheduled later by Update together with the
 			// water.
 			if (!activarDiferido){
+				// A hide still pending from a leave less than a second ago would switch off what
+				// this entry lights.
+				CancelInvoke("doDesactivarEsfera");
 				Invoke("doActivarEsfera",espera);
 			}}
 }

@@ -47,6 +47,9 @@ public class FuenteSalida : MonoBehaviour
             {
                 Fuente.SetActive(true);
             }
+            // A hide still pending from a leave less than a second ago would switch off what
+            // this entry lights.
+            CancelInvoke("doDesactivarEsfera");
             Invoke("doActivarEsfera", espera);
         }
     }

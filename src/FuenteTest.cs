@@ -50,6 +50,7 @@ public class FuenteTest : MonoBehaviour
         if(activarDiferido && agscr.hayOrigen == 0)
         {
             doInstanciarAgua();
+            CancelInvoke("doDesactivarEsfera");
             Invoke("doActivarEsfera", espera);
             activarDiferido = false;
         }
@@ -89,6 +90,9 @@ public class FuenteTest : MonoBehaviour
             tagName = other.gameObject.tag;
             if (!activarDiferido)
             {
+                // A hide still pending from a leave less than a second ago would switch off what
+                // this entry lights.
+                CancelInvoke("doDesactivarEsfera");
                 Invoke("doActivarEsfera", espera);
             }
         }

@@ -71,6 +71,7 @@ public class FuenteTest2 : MonoBehaviour {
         if (activarDiferido == true && agscr.hayOrigen == 0)
         {
             doInstanciarAgua();
+            CancelInvoke("doDesactivarEsfera");
             Invoke("doActivarEsfera", espera);
             activarDiferido = false;
         }
@@ -134,6 +135,9 @@ public class FuenteTest2 : MonoBehaviour {
             // they never light before their water exists.
             if (activarDiferido == false)
             {
+                // A hide still pending from a leave less than a second ago would switch off what
+                // this entry lights.
+                CancelInvoke("doDesactivarEsfera");
                 Invoke("doActivarEsfera", espera);
             }
             
@@ -198,8 +202,9 @@ public class FuenteTest2 : MonoBehaviour {
                 agscr.hayOrigen = 0;
             }
             activarDiferido = false;
-            // Spheres are switched off immediately above and again after one second, which also
-            // catches a doActivarEsfera still pending from the Invoke with delay espera.
+            // Spheres are switched off immediately above and again after one second (unless the
+            // object comes back first), which also catches a doActivarEsfera still pending from the
+            // Invoke with delay espera.
             Invoke("doDesactivarEsfera", 1);
         }
 

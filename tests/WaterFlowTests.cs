@@ -179,6 +179,17 @@ public class WaterFlowTests
 		Assert.False(cascada.gameObject.activeSelf);
 		Host.Frames(60);
 		Assert.False(esfera.activeSelf);
+
+		// Back in less than a second after leaving: the hide left by the leave does not switch off
+		// the sphere this entry lights.
+		bola.transform.position = Vector3.zero;
+		Host.Frames(100);
+		bola.transform.position = Lejos;
+		Host.Frames(10);
+		bola.transform.position = Vector3.zero;
+		Host.Frames(60);
+		Assert.True(esfera.activeSelf);
+		Assert.True(cascada.gameObject.activeSelf);
 		Assert.Empty(Host.errors);
 	}
 
@@ -264,6 +275,15 @@ public class WaterFlowTests
 		Igual(new Vector3(-12f, 0f, 3f), esfera.transform.localPosition);
 		Host.Frames(60);
 		Assert.False(esfera.activeSelf);
+
+		// Out and back within a second: the sphere lit by the new entry stays on.
+		bola.transform.position = Vector3.zero;
+		Host.Frames(30);
+		bola.transform.position = Lejos;
+		Host.Frames(10);
+		bola.transform.position = Vector3.zero;
+		Host.Frames(60);
+		Assert.True(esfera.activeSelf);
 	}
 
 	[Fact]

@@ -219,6 +219,7 @@ namespace UnityEngine
     {
         [NoCopy] internal bool awoken, started, enabledState;
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
+        public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -290,12 +290,15 @@ namespace UnityStandIn
         internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
             => invokes.Add(new InvokeEntry { target = mb, method = method, due = time + delay, seq = invokeSeq++ });
 
+        internal static void CancelInvoke(MonoBehaviour mb, string method)
+            => invokes.RemoveAll(e => e.target == mb && e.method == method);
+
         static void RunInvokes()
         {
             var due = invokes.Where(e => e.due <= time + 1e-6).OrderBy(e => e.due).ThenBy(e => e.seq).ToList();
             foreach (InvokeEntry e in due)
             {
-                invokes.Remove(e);
+                if (!invokes.Remove(e)) continue;
                 if (e.target.destroyed) continue;
                 MethodInfo m = FindMessage(e.target.GetType(), e.method, null);
                 if (m == null)
