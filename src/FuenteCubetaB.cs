@@ -97,7 +97,7 @@ public class FuenteCubetaB : MonoBehaviour {
 	void Update(){
 
 		if (triggered) {
-			// Unlike the A variant, otherObject may be null here, because doExit and
+			// Unlike the A variant, otherObject may be null here, because the origen 5 exit and
 			// doReceivefromAguas clear it.
 			if (otherObject != null) {
 				if (!otherObject.activeSelf) {
@@ -193,6 +193,7 @@ public class FuenteCubetaB : MonoBehaviour {
 						triggered = false;
 						
 						doExit();
+						otherObject=null;
 					}
 
 

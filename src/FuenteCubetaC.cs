@@ -200,6 +200,7 @@ public class FuenteCubetaC : MonoBehaviour
                     {
                         triggered = false;
                         doExit();
+                        otherObject = null;
                     }
                 }
                 else

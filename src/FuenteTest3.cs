@@ -323,13 +323,22 @@ public class FuenteTest3 : MonoBehaviour
 
 
     /// <summary>
-    /// The dejarpasar value used here is the one left by the last enter or doReceivefromAguas. An
-    /// exit therefore only cleans up after an object that was allowed in.
+    /// The colour filter of OnTriggerEnter is run again for the leaving object, so an exit only
+    /// cleans up after an object that was allowed in, whatever entered last.
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
         activar = false;
         
+        dejarpasar = true;
+        if (tipoPieza >= 2)
+        {
+            if (other.gameObject.tag == "color1") { colorCubeta1 = 1; }
+            if (other.gameObject.tag == "color2") { colorCubeta1 = 2; }
+            if (other.gameObject.tag == "color3") { colorCubeta1 = 3; }
+            if (other.gameObject.tag == "color4") { colorCubeta1 = 4; }
+            dejarpasar = colorCubeta == colorCubeta1 || colorCubeta == 0;
+        }
         if (dejarpasar && other.gameObject.layer == LayerMask.NameToLayer("Objeto"))
         {
             nombreObjeto = other.gameObject.name;
@@ -342,6 +351,7 @@ public class FuenteTest3 : MonoBehaviour
                     triggered = false;
 
                     doExit();
+                    otherObject = null;
                 }
 
             }

@@ -313,12 +313,52 @@ public class WaterInletTests
         Assert.False(entrada.triggered);
         Fuera(rojo);
 
-        Objeto("color3", Vector3.zero);
+        GameObject azul = Objeto("color3", Vector3.zero);
         Host.Frame();
         Assert.Equal(1, aguas.hayOrigen);
         Assert.Equal("color3", aguas.hayColor);
         Assert.Equal(1, ControladorJuego.numFuentes);
         Assert.Equal(0, ControladorJuego.numFuentesSon);
+
+        // A wrong colour comes in beside it: the accepted object leaving still ends the water.
+        Objeto("color4", Vector3.zero);
+        Host.Frame();
+        Fuera(azul);
+        Assert.Equal(0, aguas.hayOrigen);
+        Assert.False(entrada.triggered);
+        Assert.Equal(0, ControladorJuego.numFuentes);
+    }
+
+    [Theory]
+    [InlineData(typeof(FuenteTest3), typeof(AguasControl3))]
+    [InlineData(typeof(FuenteCubetaB), typeof(AguasControlB))]
+    [InlineData(typeof(FuenteCubetaC), typeof(AguasControlB))]
+    public void Origen5_UnObjetoQueLlegaTrasSalirElPrimero_ApagaElAguaAlSalir(System.Type tipo, System.Type control)
+    {
+        Escena.Nueva();
+        Contadores();
+        Sonido();
+        BindingFlags suyos = BindingFlags.NonPublic | BindingFlags.Static;
+        Pieza pieza = (Pieza)typeof(WaterInletTests).GetMethod("NuevaPieza", suyos).MakeGenericMethod(control).Invoke(null, new object[] { false });
+        MonoBehaviour entrada = (MonoBehaviour)typeof(WaterInletTests).GetMethod("Entrada", suyos).MakeGenericMethod(tipo).Invoke(null, new object[] { pieza, 5, 0f });
+        Poner(entrada, "colorCubeta", 1);
+        pieza.raiz.SetActive(true);
+        Component aguas = pieza["Aguas"].GetComponent(control);
+        Host.Frame();
+        GameObject primero = Objeto("color1", Vector3.zero);
+        Host.Frame();
+        Fuera(primero);
+        Host.Frame();
+
+        GameObject nuevo = Objeto("color1", Vector3.zero);
+        Host.Frame();
+        Assert.Equal(5, control.GetField("hayOrigen").GetValue(aguas));
+        Fuera(nuevo);
+        Host.Frame();
+        Assert.Equal(0, control.GetField("hayOrigen").GetValue(aguas));
+        Assert.False((bool)tipo.GetField("triggered").GetValue(entrada));
+        Assert.Equal(0, ControladorJuego.numFuentes);
+        Assert.False(SuenaFuente());
     }
 
     [Fact]
