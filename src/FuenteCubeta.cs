@@ -191,9 +191,9 @@ public class FuenteCubeta : MonoBehaviour {
 			{
 				Cascada4.SetActive(false);
 			}
-			// A deferred basin never wrote its origen into hayOrigen, so it must not clear the
-			// value held by the running source.
-			if(!activarDiferido)
+			// A deferred basin, or one without activarFuente, never wrote its origen into hayOrigen,
+			// so it must not clear the value held by the running source.
+			if(activarFuente && !activarDiferido)
 			{
 				agscr.hayOrigen = 0;
 			}

@@ -151,7 +151,7 @@ public class FuenteCubeta2 : MonoBehaviour {
 		}
 
 		// Only a basin that actually claimed hayOrigen clears it.
-		if(!activarDiferido)
+		if(activarFuente && !activarDiferido)
 		{
 			agscr.hayOrigen = 0;
 		}

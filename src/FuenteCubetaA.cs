@@ -175,8 +175,8 @@ public class FuenteCubetaA : MonoBehaviour {
 		if (esf4) { esferaCascada4.SetActive (false);
 			Cascada4.SetActive(false);}
 				// The shared origin is released only if this bucket actually filled; a deferred
-				// bucket never claimed it.
-				if (!activarDiferido){agscr.hayOrigen=0;}
+				// bucket, or one without activarFuente, never claimed it.
+				if (activarFuente && !activarDiferido){agscr.hayOrigen=0;}
 				activarDiferido=false;
 				// Spheres stay visible for one second before being hidden.
 				Invoke("doDesactivarEsfera",1f);
@@ -206,7 +206,7 @@ public class FuenteCubetaA : MonoBehaviour {
 			Cascada3.SetActive(false);}
 		if (esf4) { esferaCascada4.SetActive (false);
 			Cascada4.SetActive(false);}
-		if (!activarDiferido){agscr.hayOrigen=0;}
+		if (activarFuente && !activarDiferido){agscr.hayOrigen=0;}
 		activarDiferido=false;
 		Invoke("doDesactivarEsfera",1f);
 

@@ -122,8 +122,8 @@ public class FuenteTest : MonoBehaviour
             if (esf3) Cascada3.SetActive(false);
             if (esf4) Cascada4.SetActive(false);
             // Only a bucket that actually spawned water resets the shared state. A deferred entry
-            // that never ran must not clear another source's claim.
-            if (!activarDiferido)
+            // that never ran, or one without activarFuente, must not clear another source's claim.
+            if (activarFuente && !activarDiferido)
             {
                 agscr.hayOrigen = 0;
             }

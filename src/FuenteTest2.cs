@@ -195,9 +195,9 @@ public class FuenteTest2 : MonoBehaviour {
                 Cascada4.SetActive(false);
             }
             // Release the shared outlet only if this fountain had actually claimed it; a deferred
-            // fountain never set hayOrigen, so resetting it here would free another fountain's
-            // running outlet.
-            if (activarDiferido == false)
+            // fountain, or one without activarFuente, never set hayOrigen, so resetting it here would
+            // free another fountain's running outlet.
+            if (activarFuente && activarDiferido == false)
             {
                 agscr.hayOrigen = 0;
             }
@@ -258,7 +258,7 @@ public class FuenteTest2 : MonoBehaviour {
             esferaCascada4.SetActive(false);
             Cascada4.SetActive(false);
         }
-        if (activarDiferido == false)
+        if (activarFuente && activarDiferido == false)
         {
             agscr.hayOrigen = 0;
         }

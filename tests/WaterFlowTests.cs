@@ -319,6 +319,34 @@ public class WaterFlowTests
 		Assert.Empty(Host.errors);
 	}
 
+	[Theory]
+	[InlineData(typeof(FuenteCubeta))]
+	[InlineData(typeof(FuenteCubeta2))]
+	[InlineData(typeof(FuenteTest))]
+	[InlineData(typeof(FuenteTest2))]
+	[InlineData(typeof(FuenteCubetaA))]
+	public void CubetaSinFuenteNoLiberaElAguaDeOtra(Type tipo)
+	{
+		Escena.Nueva();
+		AguasControl control = Aguas();
+		Vector3 lugar2 = new Vector3(100f, 0f, 0f);
+		Cubeta(tipo, control.gameObject, Vector3.zero, 1, m => { });
+		Cubeta(tipo, control.gameObject, lugar2, 3, m => Poner(m, "activarFuente", false));
+		GameObject bola1 = Bola("color1"), bola2 = Bola("color1");
+		Host.Frame();
+		bola1.transform.position = Vector3.zero;
+		Host.Frame();
+		Assert.Equal(1, control.hayOrigen);
+
+		// A basin without a fountain never claims the water, so leaving it frees nothing.
+		bola2.transform.position = lugar2;
+		Host.Frame();
+		bola2.transform.position = Lejos;
+		Host.Frame();
+		Assert.Equal(1, control.hayOrigen);
+		Assert.Empty(Host.errors);
+	}
+
 	[Fact]
 	public void CubetaDeDosColoresPasaElColorDosASuCascadaConOtraEtiqueta()
 	{
