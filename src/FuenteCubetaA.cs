@@ -90,8 +90,9 @@ public class FuenteCubetaA : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		checkColor = other.gameObject.tag;
 
-		// colorCubeta1 keeps its previous value when the tag is none of these, so an untagged
-		// object can still pass the match below if the last object matched.
+		// colorCubeta1 is cleared first, so an object whose tag is none of these never passes the
+		// match below, whatever the last object was.
+		colorCubeta1=0;
 		if (checkColor== "color1") {colorCubeta1=1;}
 		if (checkColor== "color2") {colorCubeta1=2;}
 		if (checkColor== "color3") {colorCubeta1=3;}
@@ -144,6 +145,7 @@ public class FuenteCubetaA : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		checkColor = other.gameObject.tag;
 
+		colorCubeta1=0;
 		if (checkColor== "color1") {colorCubeta1=1;}
 		if (checkColor== "color2") {colorCubeta1=2;}
 		if (checkColor== "color3") {colorCubeta1=3;}
