@@ -81,6 +81,7 @@ public class FuenteCubetaA : MonoBehaviour {
 		// water and schedules the spheres the same way OnTriggerEnter would have.
 		if ((activarDiferido) && (agscr.hayOrigen==0))
 		{doInstanciarAgua();
+			CancelInvoke("doDesactivarEsfera");
 			Invoke("doActivarEsfera",espera);
 			activarDiferido=false;
 		}
@@ -89,8 +90,9 @@ public class FuenteCubetaA : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		checkColor = other.gameObject.tag;
 
-		// colorCubeta1 keeps its previous value when the tag is none of these, so an untagged
-		// object can still pass the match below if the last object matched.
+		// colorCubeta1 is cleared first, so an object whose tag is none of these never passes the
+		// match below, whatever the last object was.
+		colorCubeta1=0;
 		if (checkColor== "color1") {colorCubeta1=1;}
 		if (checkColor== "color2") {colorCubeta1=2;}
 		if (checkColor== "color3") {colorCubeta1=3;}
@@ -132,6 +134,9 @@ public class FuenteCubetaA : MonoBehaviour {
 			// When deferred, the sphere activation is scheduled later by Update together with the
 			// water.
 			if (!activarDiferido){
+				// A hide still pending from a leave less than a second ago would switch off what
+				// this entry lights.
+				CancelInvoke("doDesactivarEsfera");
 				Invoke("doActivarEsfera",espera);
 			}}
 }
@@ -140,6 +145,7 @@ public class FuenteCubetaA : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		checkColor = other.gameObject.tag;
 
+		colorCubeta1=0;
 		if (checkColor== "color1") {colorCubeta1=1;}
 		if (checkColor== "color2") {colorCubeta1=2;}
 		if (checkColor== "color3") {colorCubeta1=3;}
@@ -171,8 +177,8 @@ public class FuenteCubetaA : MonoBehaviour {
 		if (esf4) { esferaCascada4.SetActive (false);
 			Cascada4.SetActive(false);}
 				// The shared origin is released only if this bucket actually filled; a deferred
-				// bucket never claimed it.
-				if (!activarDiferido){agscr.hayOrigen=0;}
+				// bucket, or one without activarFuente, never claimed it.
+				if (activarFuente && !activarDiferido){agscr.hayOrigen=0;}
 				activarDiferido=false;
 				// Spheres stay visible for one second before being hidden.
 				Invoke("doDesactivarEsfera",1f);
@@ -202,7 +208,7 @@ public class FuenteCubetaA : MonoBehaviour {
 			Cascada3.SetActive(false);}
 		if (esf4) { esferaCascada4.SetActive (false);
 			Cascada4.SetActive(false);}
-		if (!activarDiferido){agscr.hayOrigen=0;}
+		if (activarFuente && !activarDiferido){agscr.hayOrigen=0;}
 		activarDiferido=false;
 		Invoke("doDesactivarEsfera",1f);
 

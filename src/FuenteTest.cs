@@ -50,6 +50,7 @@ public class FuenteTest : MonoBehaviour
         if(activarDiferido && agscr.hayOrigen == 0)
         {
             doInstanciarAgua();
+            CancelInvoke("doDesactivarEsfera");
             Invoke("doActivarEsfera", espera);
             activarDiferido = false;
         }
@@ -89,6 +90,9 @@ public class FuenteTest : MonoBehaviour
             tagName = other.gameObject.tag;
             if (!activarDiferido)
             {
+                // A hide still pending from a leave less than a second ago would switch off what
+                // this entry lights.
+                CancelInvoke("doDesactivarEsfera");
                 Invoke("doActivarEsfera", espera);
             }
         }
@@ -118,8 +122,8 @@ public class FuenteTest : MonoBehaviour
             if (esf3) Cascada3.SetActive(false);
             if (esf4) Cascada4.SetActive(false);
             // Only a bucket that actually spawned water resets the shared state. A deferred entry
-            // that never ran must not clear another source's claim.
-            if (!activarDiferido)
+            // that never ran, or one without activarFuente, must not clear another source's claim.
+            if (activarFuente && !activarDiferido)
             {
                 agscr.hayOrigen = 0;
             }

@@ -71,6 +71,7 @@ public class FuenteTest2 : MonoBehaviour {
         if (activarDiferido == true && agscr.hayOrigen == 0)
         {
             doInstanciarAgua();
+            CancelInvoke("doDesactivarEsfera");
             Invoke("doActivarEsfera", espera);
             activarDiferido = false;
         }
@@ -134,6 +135,9 @@ public class FuenteTest2 : MonoBehaviour {
             // they never light before their water exists.
             if (activarDiferido == false)
             {
+                // A hide still pending from a leave less than a second ago would switch off what
+                // this entry lights.
+                CancelInvoke("doDesactivarEsfera");
                 Invoke("doActivarEsfera", espera);
             }
             
@@ -191,15 +195,16 @@ public class FuenteTest2 : MonoBehaviour {
                 Cascada4.SetActive(false);
             }
             // Release the shared outlet only if this fountain had actually claimed it; a deferred
-            // fountain never set hayOrigen, so resetting it here would free another fountain's
-            // running outlet.
-            if (activarDiferido == false)
+            // fountain, or one without activarFuente, never set hayOrigen, so resetting it here would
+            // free another fountain's running outlet.
+            if (activarFuente && activarDiferido == false)
             {
                 agscr.hayOrigen = 0;
             }
             activarDiferido = false;
-            // Spheres are switched off immediately above and again after one second, which also
-            // catches a doActivarEsfera still pending from the Invoke with delay espera.
+            // Spheres are switched off immediately above and again after one second (unless the
+            // object comes back first), which also catches a doActivarEsfera still pending from the
+            // Invoke with delay espera.
             Invoke("doDesactivarEsfera", 1);
         }
 
@@ -253,7 +258,7 @@ public class FuenteTest2 : MonoBehaviour {
             esferaCascada4.SetActive(false);
             Cascada4.SetActive(false);
         }
-        if (activarDiferido == false)
+        if (activarFuente && activarDiferido == false)
         {
             agscr.hayOrigen = 0;
         }

@@ -179,6 +179,17 @@ public class WaterFlowTests
 		Assert.False(cascada.gameObject.activeSelf);
 		Host.Frames(60);
 		Assert.False(esfera.activeSelf);
+
+		// Back in less than a second after leaving: the hide left by the leave does not switch off
+		// the sphere this entry lights.
+		bola.transform.position = Vector3.zero;
+		Host.Frames(100);
+		bola.transform.position = Lejos;
+		Host.Frames(10);
+		bola.transform.position = Vector3.zero;
+		Host.Frames(60);
+		Assert.True(esfera.activeSelf);
+		Assert.True(cascada.gameObject.activeSelf);
 		Assert.Empty(Host.errors);
 	}
 
@@ -264,6 +275,15 @@ public class WaterFlowTests
 		Igual(new Vector3(-12f, 0f, 3f), esfera.transform.localPosition);
 		Host.Frames(60);
 		Assert.False(esfera.activeSelf);
+
+		// Out and back within a second: the sphere lit by the new entry stays on.
+		bola.transform.position = Vector3.zero;
+		Host.Frames(30);
+		bola.transform.position = Lejos;
+		Host.Frames(10);
+		bola.transform.position = Vector3.zero;
+		Host.Frames(60);
+		Assert.True(esfera.activeSelf);
 	}
 
 	[Fact]
@@ -296,6 +316,34 @@ public class WaterFlowTests
 		Assert.Contains("prefabAgua2(Clone)", Clones(segunda));
 		Host.Frames(30);
 		Assert.True(Campo<GameObject>(segunda, "esfera1").activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
+	[Theory]
+	[InlineData(typeof(FuenteCubeta))]
+	[InlineData(typeof(FuenteCubeta2))]
+	[InlineData(typeof(FuenteTest))]
+	[InlineData(typeof(FuenteTest2))]
+	[InlineData(typeof(FuenteCubetaA))]
+	public void CubetaSinFuenteNoLiberaElAguaDeOtra(Type tipo)
+	{
+		Escena.Nueva();
+		AguasControl control = Aguas();
+		Vector3 lugar2 = new Vector3(100f, 0f, 0f);
+		Cubeta(tipo, control.gameObject, Vector3.zero, 1, m => { });
+		Cubeta(tipo, control.gameObject, lugar2, 3, m => Poner(m, "activarFuente", false));
+		GameObject bola1 = Bola("color1"), bola2 = Bola("color1");
+		Host.Frame();
+		bola1.transform.position = Vector3.zero;
+		Host.Frame();
+		Assert.Equal(1, control.hayOrigen);
+
+		// A basin without a fountain never claims the water, so leaving it frees nothing.
+		bola2.transform.position = lugar2;
+		Host.Frame();
+		bola2.transform.position = Lejos;
+		Host.Frame();
+		Assert.Equal(1, control.hayOrigen);
 		Assert.Empty(Host.errors);
 	}
 

@@ -219,7 +219,8 @@ namespace UnityEngine
     {
         [NoCopy] internal bool awoken, started, enabledState;
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Host.CancelInvokes(this);
+        public void CancelInvoke() => Host.CancelInvoke(this, null);
+        public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
     }
 
     [AttributeUsage(AttributeTargets.Field)]
