@@ -127,6 +127,7 @@ public class FuenteCubetaB : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		tagcolor = other.gameObject.tag;
 
+		colorCubeta1=0;
 		if (tagcolor== "color1") {colorCubeta1=1;}
 		if (tagcolor== "color2") {colorCubeta1=2;}
 		if (tagcolor== "color3") {colorCubeta1=3;}
@@ -176,6 +177,7 @@ public class FuenteCubetaB : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		tagcolor = other.gameObject.tag;
 
+		colorCubeta1=0;
 		if (tagcolor== "color1") {colorCubeta1=1;}
 		if (tagcolor== "color2") {colorCubeta1=2;}
 		if (tagcolor== "color3") {colorCubeta1=3;}

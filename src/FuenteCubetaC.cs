@@ -111,12 +111,13 @@ public class FuenteCubetaC : MonoBehaviour
         }
     }
     /// <summary>
-    /// The tag is mapped to colour 1 to 3. For an untagged or unknown tag, colorCubeta1 keeps its
-    /// value from the previous object.
+    /// The tag is mapped to colour 1 to 3. For an untagged or unknown tag, colorCubeta1 is 0 and
+    /// matches no coloured basin.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
         tagcolor = other.gameObject.tag;
+        colorCubeta1 = 0;
         if (tagcolor == "color1") colorCubeta1 = 1;
         if (tagcolor == "color2") colorCubeta1 = 2;
         if (tagcolor == "color3") colorCubeta1 = 3;
@@ -185,6 +186,7 @@ public class FuenteCubetaC : MonoBehaviour
         // The colour is re-derived from the leaving object, so a non-matching object leaving only
         // hides the plane and never tears down the water.
         tagcolor = other.gameObject.tag;
+        colorCubeta1 = 0;
         if (tagcolor == "color1") colorCubeta1 = 1;
         if (tagcolor == "color2") colorCubeta1 = 2;
         if (tagcolor == "color3") colorCubeta1 = 3;

@@ -247,6 +247,7 @@ public class FuenteTest1 : MonoBehaviour
                 {
                     triggered = false;
                     doExit();
+                    otherObject = null;
                 }
             }
             else

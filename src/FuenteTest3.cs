@@ -1275,7 +1275,7 @@ public class FuenteTest3 : MonoBehaviour
         }
         if (origen == 4)
         {
-            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, -10f), Quaternion.Euler(0f, 90f, 0f)) as GameObject;
+            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, -10f), Quaternion.Euler(0f, 90f, -90f)) as GameObject;
             Agua3.transform.parent = gameObject.transform;
             Agua3.transform.localPosition = new Vector3(0, -0.75f, -10f);
 

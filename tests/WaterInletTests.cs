@@ -331,6 +331,7 @@ public class WaterInletTests
 
     [Theory]
     [InlineData(typeof(FuenteTest3), typeof(AguasControl3))]
+    [InlineData(typeof(FuenteTest1), typeof(AguasControl))]
     [InlineData(typeof(FuenteCubetaB), typeof(AguasControlB))]
     [InlineData(typeof(FuenteCubetaC), typeof(AguasControlB))]
     public void Origen5_UnObjetoQueLlegaTrasSalirElPrimero_ApagaElAguaAlSalir(System.Type tipo, System.Type control)
