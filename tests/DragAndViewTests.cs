@@ -322,8 +322,13 @@ public class DragAndViewTests
     static void Deslizar(Vector2 inicio, Vector2 fin)
     {
         Vector2[] posiciones = { inicio, new Vector2((inicio.x + fin.x) / 2f, (inicio.y + fin.y) / 2f), fin };
-        TouchPhase[] fases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended };
-        for (int i = 0; i < 3; i++)
+        Tocar(new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended }, posiciones);
+    }
+
+    /// <summary>One finger through these phases at these positions, one frame each, then 200 frames without touches.</summary>
+    static void Tocar(TouchPhase[] fases, Vector2[] posiciones)
+    {
+        for (int i = 0; i < fases.Length; i++)
         {
             Host.touches.Clear();
             Host.touches.Add(new Touch { fingerId = 0, phase = fases[i], position = posiciones[i] });
@@ -359,17 +364,8 @@ public class DragAndViewTests
         ReiniciarEstaticos();
         Transform soporte = SoporteDeCamara(tercero);
 
-        TouchPhase[] fases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Stationary, TouchPhase.Ended };
-        float[] xs = { 400f, 600f, 800f, 800f, 800f };
-        for (int i = 0; i < fases.Length; i++)
-        {
-            Host.touches.Clear();
-            Host.touches.Add(new Touch { fingerId = 0, phase = fases[i], position = new Vector2(xs[i], 500f) });
-            Host.mousePosition = new Vector2(xs[i], 500f);
-            Host.Frame();
-        }
-        Host.touches.Clear();
-        Host.Frames(200);
+        Tocar(new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Stationary, TouchPhase.Ended },
+              new[] { new Vector2(400f, 500f), new Vector2(600f, 500f), new Vector2(800f, 500f), new Vector2(800f, 500f), new Vector2(800f, 500f) });
         Assert.Equal(0f, Guinada(soporte), 1);
     }
 
