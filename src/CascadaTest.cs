@@ -243,44 +243,44 @@ public class CascadaTest : MonoBehaviour {
                     // Levels 1 to 3 use the short prefab, 4 and 5 the long one.
                     if (altura < 4)
                     {
-                        cascada = (GameObject)Instantiate(prefabCas1_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas1_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                     else
                     {
-                        cascada = (GameObject)Instantiate(prefabCas1_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas1_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                 }
 				if (color == 2) 
 				{
                     if (altura < 4)
                     {
-                        cascada = (GameObject)Instantiate(prefabCas2_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas2_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                     else
                     {
-                        cascada = (GameObject)Instantiate(prefabCas2_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas2_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                 }
 				if (color == 3) 
 				{
                     if (altura < 4)
                     {
-                        cascada = (GameObject)Instantiate(prefabCas3_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas3_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                     else
                     {
-                        cascada = (GameObject)Instantiate(prefabCas3_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas3_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                 }
 				if (color == 4) 
 				{
                     if (altura < 4)
                     {
-                        cascada = (GameObject)Instantiate(prefabCas4_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas4_1, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                     else
                     {
-                        cascada = (GameObject)Instantiate(prefabCas4_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
+                        cascada = Instantiate(prefabCas4_2, new Vector3(var_x, var_y, var_z), Quaternion.Euler(0, var_rota, 0));
                     }
                 }
 				// If color is outside 1 to 4 no prefab is made and cascada stays null or points at
@@ -485,7 +485,7 @@ public class CascadaTest : MonoBehaviour {
             if (color == 3) prefabUnion = prefabUnion3;
             if (color == 4) prefabUnion = prefabUnion4;
             doAsignarValores1();
-            Agua2 = (GameObject)Instantiate(prefabUnion, new Vector3(var_x1, -0.14f, var_z1), Quaternion.Euler(0, var_rota1, 0));
+            Agua2 = Instantiate(prefabUnion, new Vector3(var_x1, -0.14f, var_z1), Quaternion.Euler(0, var_rota1, 0));
             Agua2.transform.parent = transform;
             Agua2.transform.localPosition = new Vector3(var_x1, -0.14f, var_z1);
         }

@@ -84,10 +84,10 @@ public class CascadaTest1 : MonoBehaviour {
 		if (instanciar)			
 		{
 			// Any colour outside 1 to 3 falls to the fourth prefab.
-			if (color==1) fuente = (GameObject) Instantiate(prefabFuente1, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
-			else if (color==2) fuente = (GameObject) Instantiate(prefabFuente2, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
-			else if (color==3) fuente = (GameObject) Instantiate(prefabFuente3, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
-			else fuente = (GameObject) Instantiate(prefabFuente4, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
+			if (color==1) fuente = Instantiate(prefabFuente1, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
+			else if (color==2) fuente = Instantiate(prefabFuente2, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
+			else if (color==3) fuente = Instantiate(prefabFuente3, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
+			else fuente = Instantiate(prefabFuente4, new Vector3(0.00f, 0.7f, 0.0f), Quaternion.Euler(0,0,0));
 			fuente.transform.parent=transform;
 			fuente.transform.localPosition=new Vector3(0.00f,0.7f,0.0f);
             instanciar = false;

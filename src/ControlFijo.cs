@@ -130,7 +130,7 @@ public class ControlFijo : MonoBehaviour
 				var_rota=-90f;
 				// Instantiate places the plant in world space, so it is reparented and then given
 				// its local position and scale; the position passed to Instantiate is overwritten.
-				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 				objeto1.transform.parent=this.transform;
 				objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 				objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
@@ -147,7 +147,7 @@ public class ControlFijo : MonoBehaviour
 				}
 				posz=1.01f;
 				var_rota=0;
-				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 				objeto1.transform.parent=this.transform;
 				objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 				objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
@@ -162,7 +162,7 @@ public class ControlFijo : MonoBehaviour
 				}
 				posz=0;
 				var_rota=90;
-				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 				objeto1.transform.parent=this.transform;
 				objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 				objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
@@ -177,7 +177,7 @@ public class ControlFijo : MonoBehaviour
 				}
 				posz=-1.01f;
 				var_rota=180;
-				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+				objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 				objeto1.transform.parent=this.transform;
 				objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 				objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
@@ -191,7 +191,7 @@ public class ControlFijo : MonoBehaviour
 				varScalez=2;
 				// The top plant is tipped -90 on x and spread to scale 2 on x and z across the top
 				// face.
-				objeto1 = Instantiate(plantasPrefab5,new Vector3(posx,posy,posz),Quaternion.Euler(-90,var_rota,0)) as GameObject;
+				objeto1 = Instantiate(plantasPrefab5,new Vector3(posx,posy,posz),Quaternion.Euler(-90,var_rota,0));
 				objeto1.transform.parent=this.transform;
 				objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 				objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);

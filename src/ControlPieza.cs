@@ -57,7 +57,7 @@ public class ControlPieza : MonoBehaviour
 	/// Awake is used so the water controller is set up before any Start runs.
 	/// </summary>
 	void Awake(){
-		Agua=Instantiate(prefabAguaControl,new Vector3(0,0,0),Quaternion.Euler(0,0,0)) as GameObject;
+		Agua=Instantiate(prefabAguaControl,new Vector3(0,0,0),Quaternion.Euler(0,0,0));
 		Agua.transform.parent=this.transform;
 		Agua.transform.localPosition=new Vector3(0,0,0);
 		// The controller sits at the piece centre at a tenth of the piece scale.
@@ -152,13 +152,13 @@ public class ControlPieza : MonoBehaviour
 				// contains "Bloque"; a closed side always gets plantasPrefab4.
 				if(origen1){
 					if(objeto.transform.parent.name.Contains("Bloque")){
-						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 						objeto1.transform.parent=this.transform;
 						objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 						objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
 					}
 				}else{
-					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 					objeto1.transform.parent=this.transform;
 					objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 					objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
@@ -176,13 +176,13 @@ public class ControlPieza : MonoBehaviour
 				var_rota=0;
 				if(origen2){
 					if(objeto.transform.parent.name.Contains("Bloque")){
-						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 						objeto1.transform.parent=this.transform;
 						objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 						objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
 					}
 				}else{
-					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 					objeto1.transform.parent=this.transform;
 					objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 					objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);	
@@ -199,13 +199,13 @@ public class ControlPieza : MonoBehaviour
 				var_rota=90;
 				if(origen3){
 					if(objeto.transform.parent.name.Contains("Bloque")){
-						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 						objeto1.transform.parent=this.transform;
 						objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 						objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
 					}
 				}else{
-					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 					objeto1.transform.parent=this.transform;
 					objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 					objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
@@ -222,13 +222,13 @@ public class ControlPieza : MonoBehaviour
 				var_rota=180;
 				if(origen4){
 					if(objeto.transform.parent.name.Contains("Bloque")){
-						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+						objeto1 = Instantiate(plantasPrefab3,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 						objeto1.transform.parent=this.transform;
 						objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 						objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
 					}
 				}else{
-					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0)) as GameObject;
+					objeto1 = Instantiate(plantasPrefab4,new Vector3(posx,posy,posz),Quaternion.Euler(0,var_rota,0));
 					objeto1.transform.parent=this.transform;
 					objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 					objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);
@@ -243,7 +243,7 @@ public class ControlPieza : MonoBehaviour
 					varScalex=2;
 					varScaley=1;
 					varScalez=2;
-					objeto1 = Instantiate(plantasPrefab5,new Vector3(posx,posy,posz),Quaternion.Euler(-90,var_rota,0)) as GameObject;
+					objeto1 = Instantiate(plantasPrefab5,new Vector3(posx,posy,posz),Quaternion.Euler(-90,var_rota,0));
 					objeto1.transform.parent=this.transform;
 					objeto1.transform.localPosition=new Vector3(posx,posy,posz);
 					objeto1.transform.localScale=new Vector3(varScalex,varScaley,varScalez);

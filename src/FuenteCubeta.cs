@@ -311,7 +311,7 @@ public class FuenteCubeta : MonoBehaviour {
 		// and hayOrigen is still set.
 		if(origen==1)
 		{
-			Agua1 = (GameObject)Instantiate(prefabAgua, new Vector3(-13.1f, -3.7f, 0f), Quaternion.Euler(0f,-90f,0f));
+			Agua1 = Instantiate(prefabAgua, new Vector3(-13.1f, -3.7f, 0f), Quaternion.Euler(0f,-90f,0f));
 			// After parenting, localPosition is set to the same numbers, so the final position is
 			// relative to this basin rather than to the world.
 			Agua1.transform.parent = transform;
@@ -319,23 +319,23 @@ public class FuenteCubeta : MonoBehaviour {
 		}
 		if(origen==2)
 		{
-			Agua1 = (GameObject)Instantiate(prefabAgua, new Vector3(-0.2f, -3.7f, 11.9f), Quaternion.Euler(0f,0f,0f));
+			Agua1 = Instantiate(prefabAgua, new Vector3(-0.2f, -3.7f, 11.9f), Quaternion.Euler(0f,0f,0f));
 			Agua1.transform.parent = transform;
 			Agua1.transform.localPosition = new Vector3(-0.2f, -3.7f, 11.9f);
 		}
 		if(origen==3)
 		{
-			Agua1 = (GameObject)Instantiate(prefabAgua, new Vector3(12.4f, -3.7f, 0.8f), Quaternion.Euler(0f,90f,0f));
+			Agua1 = Instantiate(prefabAgua, new Vector3(12.4f, -3.7f, 0.8f), Quaternion.Euler(0f,90f,0f));
 			Agua1.transform.parent = transform;
 			Agua1.transform.localPosition = new Vector3(12.4f, -3.7f, 0.8f);
 		}
 		if(origen==4)
 		{
-			Agua1 = (GameObject)Instantiate(prefabAgua, new Vector3(0f, -3.7f, -12.5f), Quaternion.Euler(0f,180f,0f));
+			Agua1 = Instantiate(prefabAgua, new Vector3(0f, -3.7f, -12.5f), Quaternion.Euler(0f,180f,0f));
 			Agua1.transform.parent = transform;
 			Agua1.transform.localPosition = new Vector3(0f, -3.7f, -12.5f);
 		}
-		Agua2 = (GameObject)Instantiate(prefabFuente, new Vector3(0.11f, 23.12f, -0.16f), Quaternion.Euler(0f,0f,0f));
+		Agua2 = Instantiate(prefabFuente, new Vector3(0.11f, 23.12f, -0.16f), Quaternion.Euler(0f,0f,0f));
 		Agua2.transform.parent = transform;
 		Agua2.transform.localPosition = new Vector3(0.11f, 23.12f, -0.16f);
 		// Writing origen marks the controller as held; OnTriggerExit sets it back to 0.

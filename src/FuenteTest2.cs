@@ -397,7 +397,7 @@ public class FuenteTest2 : MonoBehaviour {
     {
         if (origen == 1)
         {
-            Agua1 = Instantiate(prefabAgua, new Vector3(-13.1f, -3.7f, 0.0f), Quaternion.Euler(0, -90, 0)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(-13.1f, -3.7f, 0.0f), Quaternion.Euler(0, -90, 0));
             // Parenting first and then setting localPosition places the water relative to the
             // fountain, so the world position passed to Instantiate is overwritten; e.g. origen 1
             // ends at (-13.1, -3.7, 0) from the fountain's origin.
@@ -406,19 +406,19 @@ public class FuenteTest2 : MonoBehaviour {
         }
         if (origen == 2)
         {
-            Agua1 = Instantiate(prefabAgua, new Vector3(-0.2f, -3.7f, 11.9f), Quaternion.Euler(0, 0, 0)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(-0.2f, -3.7f, 11.9f), Quaternion.Euler(0, 0, 0));
             Agua1.transform.parent = transform;
             Agua1.transform.localPosition = new Vector3(-0.2f, -3.7f, 11.9f);
         }
         if (origen == 3)
         {
-            Agua1 = Instantiate(prefabAgua, new Vector3(12.4f, -3.7f, 0.8f), Quaternion.Euler(0, 90, 0)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(12.4f, -3.7f, 0.8f), Quaternion.Euler(0, 90, 0));
             Agua1.transform.parent = transform;
             Agua1.transform.localPosition = new Vector3(12.4f, -3.7f, 0.8f);
         }
         if (origen == 4)
         {
-            Agua1 = Instantiate(prefabAgua, new Vector3(0.0f, -3.7f, -12.5f), Quaternion.Euler(0, 180, 0)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(0.0f, -3.7f, -12.5f), Quaternion.Euler(0, 180, 0));
             Agua1.transform.parent = transform;
             Agua1.transform.localPosition = new Vector3(0.0f, -3.7f, -12.5f);
         }
@@ -426,7 +426,7 @@ public class FuenteTest2 : MonoBehaviour {
         // hayOrigen.
         if (origen == 5)
         {
-            Agua1 = Instantiate(prefabAgua, new Vector3(0.0f, -3.7f, -12.5f), Quaternion.Euler(0, 180, 0)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(0.0f, -3.7f, -12.5f), Quaternion.Euler(0, 180, 0));
             Agua1.transform.parent = transform;
             Agua1.transform.localPosition = new Vector3(0.0f, -3.7f, -12.5f);
         }

@@ -638,20 +638,20 @@ public class FuenteTest3 : MonoBehaviour
          
           
            
-            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 0f, 0f));
             // Instantiate places the object in world space. localPosition is reassigned after
             // parenting, so the offsets are relative to this tile wherever it sits.
             Agua1.transform.parent = gameObject.transform;
             Agua1.transform.localPosition = new Vector3(0, 1.22f, 0);
             if (dirPlano2 == 0)
             {
-                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 0f, 0f));
                 Agua5.transform.parent = gameObject.transform;
                 Agua5.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
             if (dirPlano4 == 0)
             {
-                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 0f, 0f));
                 Agua6.transform.parent = gameObject.transform;
                 Agua6.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
@@ -665,19 +665,19 @@ public class FuenteTest3 : MonoBehaviour
         if (origen == 2)
         {
            
-            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 90f, 0f)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 90f, 0f));
             Agua1.transform.parent = gameObject.transform;
             Agua1.transform.localPosition = new Vector3(0, 1.22f, 0);
 
             if (dirPlano3 == 0)
             {
-                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 90f, 0f)) as GameObject;
+                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 90f, 0f));
                 Agua5.transform.parent = gameObject.transform;
                 Agua5.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
             if (dirPlano1 == 0)
             {
-                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 90f, 0f)) as GameObject;
+                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 90f, 0f));
                 Agua6.transform.parent = gameObject.transform;
                 Agua6.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
@@ -689,19 +689,19 @@ public class FuenteTest3 : MonoBehaviour
         {
 
             
-            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 180f, 0f)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 180f, 0f));
             Agua1.transform.parent = gameObject.transform;
             Agua1.transform.localPosition = new Vector3(0, 1.22f, 0);
 
             if (dirPlano4 == 0)
             {
-                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 180f, 0f)) as GameObject;
+                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 180f, 0f));
                 Agua5.transform.parent = gameObject.transform;
                 Agua5.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
             if (dirPlano2 == 0)
             {
-                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 180f, 0f)) as GameObject;
+                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, 180f, 0f));
                 Agua6.transform.parent = gameObject.transform;
                 Agua6.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
@@ -712,19 +712,19 @@ public class FuenteTest3 : MonoBehaviour
         {
 
            
-            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, -90f, 0f)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, -90f, 0f));
             Agua1.transform.parent = gameObject.transform;
             Agua1.transform.localPosition = new Vector3(0, 1.22f, 0);
 
             if (dirPlano1 == 0)
             {
-                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, -90f, 0f)) as GameObject;
+                Agua5 = Instantiate(prefabAguaC, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, -90f, 0f));
                 Agua5.transform.parent = gameObject.transform;
                 Agua5.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
             if (dirPlano3 == 0)
             {
-                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, -90f, 0f)) as GameObject;
+                Agua6 = Instantiate(prefabAguaD, new Vector3(0f, 1.22f, 0f), Quaternion.Euler(0f, -90f, 0f));
                 Agua6.transform.parent = gameObject.transform;
                 Agua6.transform.localPosition = new Vector3(0, 1.22f, 0);
             }
@@ -736,7 +736,7 @@ public class FuenteTest3 : MonoBehaviour
         // placed like origen 1.
         if (origen == 5)
         {
-            Agua1 = Instantiate(prefabAgua, new Vector3(8.64f, -1.35f, 0f), Quaternion.Euler(0f, -90f, 0f)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(8.64f, -1.35f, 0f), Quaternion.Euler(0f, -90f, 0f));
             Agua1.transform.parent = gameObject.transform;
             Agua1.transform.localPosition = new Vector3(8.64f, -1.35f, 0);
             Agua1.transform.localScale = new Vector3(2.31f, 2.1f, 1.5f);
@@ -746,7 +746,7 @@ public class FuenteTest3 : MonoBehaviour
         // Origen 6 gets only the surface water. No lower water is ever scheduled for it.
         if (origen == 6)
         {
-            Agua1 = Instantiate(prefabAgua, new Vector3(8.64f, -1.35f, 0f), Quaternion.Euler(0f, -90f, 0f)) as GameObject;
+            Agua1 = Instantiate(prefabAgua, new Vector3(8.64f, -1.35f, 0f), Quaternion.Euler(0f, -90f, 0f));
             Agua1.transform.parent = gameObject.transform;
             Agua1.transform.localPosition = new Vector3(8.64f, -1.35f, 0);
             Agua1.transform.localScale = new Vector3(2.31f, 2.1f, 1.5f);
@@ -786,7 +786,7 @@ public class FuenteTest3 : MonoBehaviour
             }
 
 
-            Agua7 = Instantiate(prefabFuente, new Vector3(posX, alto, posZ), Quaternion.Euler(0f, rotar, 0f)) as GameObject;
+            Agua7 = Instantiate(prefabFuente, new Vector3(posX, alto, posZ), Quaternion.Euler(0f, rotar, 0f));
             Agua7.transform.parent = gameObject.transform;
             Agua7.transform.localPosition = new Vector3(posX, alto, posZ);
 
@@ -802,7 +802,7 @@ public class FuenteTest3 : MonoBehaviour
             if (color == 3) { prefabFuenteBig = prefabBigZ; }
             if (color == 4) { prefabFuenteBig = prefabBigRo; }
 
-            Agua8 = Instantiate(prefabFuenteBig, new Vector3(posXFuente1, altoFuente1, posZFuente1), Quaternion.Euler(0f, rotarFuente1, 0f)) as GameObject;
+            Agua8 = Instantiate(prefabFuenteBig, new Vector3(posXFuente1, altoFuente1, posZFuente1), Quaternion.Euler(0f, rotarFuente1, 0f));
             Agua8.transform.parent = gameObject.transform;
             Agua8.transform.localPosition = new Vector3(posXFuente1, altoFuente1, posZFuente1);
         }
@@ -814,7 +814,7 @@ public class FuenteTest3 : MonoBehaviour
             if (color == 2) { prefabFuenteBig = prefabBigVerde; }
             if (color == 3) { prefabFuenteBig = prefabBigZ; }
             if (color == 4) { prefabFuenteBig = prefabBigRo; }
-            Agua8 = Instantiate(prefabFuenteBig, new Vector3(posX1, alto1, posZ1), Quaternion.Euler(0f, rotar1, 0f)) as GameObject;
+            Agua8 = Instantiate(prefabFuenteBig, new Vector3(posX1, alto1, posZ1), Quaternion.Euler(0f, rotar1, 0f));
             Agua8.transform.parent = gameObject.transform;
             Agua8.transform.localPosition = new Vector3(posX1, alto1, posZ1);
 
@@ -1085,35 +1085,35 @@ public class FuenteTest3 : MonoBehaviour
                 float posY = 3.28f; float tcaY = 2.8f; float tcaZ = 3.09f; float rotar = 2f; float pos = 14.8f; float scaleX = 3f;
                 if (origen == 1)
                 {
-                    Agua4 = Instantiate(prefabAguaB, new Vector3(-pos, -posY, 0f), Quaternion.Euler(rotar, -90f, 0f)) as GameObject;
+                    Agua4 = Instantiate(prefabAguaB, new Vector3(-pos, -posY, 0f), Quaternion.Euler(rotar, -90f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(-pos, -posY, 0);
                     Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
                 }
                 if (origen == 2)
                 {
-                    Agua4 = Instantiate(prefabAguaB, new Vector3(-0f, -posY, pos), Quaternion.Euler(rotar, 0f, 0f)) as GameObject;
+                    Agua4 = Instantiate(prefabAguaB, new Vector3(-0f, -posY, pos), Quaternion.Euler(rotar, 0f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(0, -posY, pos);
                     Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
                 }
                 if (origen == 3)
                 {
-                    Agua4 = Instantiate(prefabAguaB, new Vector3(pos, -posY, 0f), Quaternion.Euler(rotar, 90f, 0f)) as GameObject;
+                    Agua4 = Instantiate(prefabAguaB, new Vector3(pos, -posY, 0f), Quaternion.Euler(rotar, 90f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(pos, -posY, 0);
                     Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
                 }
                 if (origen == 4)
                 {
-                    Agua4 = Instantiate(prefabAguaB, new Vector3(0f, -posY, -pos), Quaternion.Euler(rotar, 180f, 0f)) as GameObject;
+                    Agua4 = Instantiate(prefabAguaB, new Vector3(0f, -posY, -pos), Quaternion.Euler(rotar, 180f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(0, -posY, -pos);
                     Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
                 }
                 if (origen == 5)
                 {
-                    Agua4 = Instantiate(prefabAguaB, new Vector3(-pos, -posY, 0f), Quaternion.Euler(rotar, -90f, 0f)) as GameObject;
+                    Agua4 = Instantiate(prefabAguaB, new Vector3(-pos, -posY, 0f), Quaternion.Euler(rotar, -90f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(-pos, -posY, 0);
                     Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
@@ -1187,25 +1187,25 @@ public class FuenteTest3 : MonoBehaviour
 
         if (origen == 1)
         {
-            Agua2 = Instantiate(prefabUnion, new Vector3(-12.07f, -1.4f, 0f), Quaternion.Euler(0f, 90f, 0f)) as GameObject;
+            Agua2 = Instantiate(prefabUnion, new Vector3(-12.07f, -1.4f, 0f), Quaternion.Euler(0f, 90f, 0f));
             Agua2.transform.parent = gameObject.transform;
             Agua2.transform.localPosition = new Vector3(-12.07f, -1.4f, 0);
         }
         if (origen == 2)
         {
-            Agua2 = Instantiate(prefabUnion, new Vector3(0f, -1.4f, 12.07f), Quaternion.Euler(0f, 180f, 0f)) as GameObject;
+            Agua2 = Instantiate(prefabUnion, new Vector3(0f, -1.4f, 12.07f), Quaternion.Euler(0f, 180f, 0f));
             Agua2.transform.parent = gameObject.transform;
             Agua2.transform.localPosition = new Vector3(0f, -1.4f, 12.07f);
         }
         if (origen == 3)
         {
-            Agua2 = Instantiate(prefabUnion, new Vector3(12.07f, -1.4f, 0f), Quaternion.Euler(0f, -90f, 0f)) as GameObject;
+            Agua2 = Instantiate(prefabUnion, new Vector3(12.07f, -1.4f, 0f), Quaternion.Euler(0f, -90f, 0f));
             Agua2.transform.parent = gameObject.transform;
             Agua2.transform.localPosition = new Vector3(12.07f, -1.4f, 0);
         }
         if (origen == 4)
         {
-            Agua2 = Instantiate(prefabUnion, new Vector3(0f, -1.4f, -12.07f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            Agua2 = Instantiate(prefabUnion, new Vector3(0f, -1.4f, -12.07f), Quaternion.Euler(0f, 0f, 0f));
             Agua2.transform.parent = gameObject.transform;
             Agua2.transform.localPosition = new Vector3(0, -1.4f, -12.07f);
         }
@@ -1219,7 +1219,7 @@ public class FuenteTest3 : MonoBehaviour
         // reach here for one merge.
         if (unionAguas5 != true)
         {
-            Agua2 = Instantiate(prefabUnionEsfera, new Vector3(0f, -2.4f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            Agua2 = Instantiate(prefabUnionEsfera, new Vector3(0f, -2.4f, 0f), Quaternion.Euler(0f, 0f, 0f));
             Agua2.transform.parent = gameObject.transform;
             Agua2.transform.localPosition = new Vector3(0, -2.4f, 0);
             unionAguas5 = true;
@@ -1257,25 +1257,25 @@ public class FuenteTest3 : MonoBehaviour
         // End plane placed 10 units out on the entry side and rotated to face inward.
         if (origen == 1)
         {
-            Agua3 = Instantiate(prefabFin, new Vector3(-10f, -0.75f, 0f), Quaternion.Euler(0f, 0f, -90f)) as GameObject;
+            Agua3 = Instantiate(prefabFin, new Vector3(-10f, -0.75f, 0f), Quaternion.Euler(0f, 0f, -90f));
             Agua3.transform.parent = gameObject.transform;
             Agua3.transform.localPosition = new Vector3(-10f, -0.75f, 0);
         }
         if (origen == 2)
         {
-            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, 10f), Quaternion.Euler(0f, -90f, -90f)) as GameObject;
+            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, 10f), Quaternion.Euler(0f, -90f, -90f));
             Agua3.transform.parent = gameObject.transform;
             Agua3.transform.localPosition = new Vector3(0, -0.75f, 10f);
         }
         if (origen == 3)
         {
-            Agua3 = Instantiate(prefabFin, new Vector3(10f, -0.75f, 0f), Quaternion.Euler(0f, 180f, -90f)) as GameObject;
+            Agua3 = Instantiate(prefabFin, new Vector3(10f, -0.75f, 0f), Quaternion.Euler(0f, 180f, -90f));
             Agua3.transform.parent = gameObject.transform;
             Agua3.transform.localPosition = new Vector3(10f, -0.75f, 0);
         }
         if (origen == 4)
         {
-            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, -10f), Quaternion.Euler(0f, 90f, -90f)) as GameObject;
+            Agua3 = Instantiate(prefabFin, new Vector3(0f, -0.75f, -10f), Quaternion.Euler(0f, 90f, -90f));
             Agua3.transform.parent = gameObject.transform;
             Agua3.transform.localPosition = new Vector3(0, -0.75f, -10f);
 
