@@ -144,7 +144,7 @@ public class DesignerTests
 
     static void Cerca(Vector3 esperado, Vector3 real) => Assert.True((esperado - real).magnitude < 0.01f, esperado + " != " + real);
 
-    // ---------------------------------------------------------------- 1. the designer screen
+    // ---------------------------------------------------------------- the designer screen
 
     [Fact]
     public void PantallaDelDisenador_PanelesColoresMarcasSuelosYMenu()
@@ -287,7 +287,7 @@ public class DesignerTests
         Assert.Empty(GameObject.FindGameObjectsWithTag("Pieza"));
     }
 
-    // ---------------------------------------------------------------- 2. designer-only piece components
+    // ---------------------------------------------------------------- designer-only piece components
 
     /// <summary>Each mark lands on the piece's own component when its chain tries it: textures 5 to 7 only on
     /// ControlPiezaFuente of the five, texture 3 not on the basin, and the fixed mark not on ControlPiezaC.</summary>
@@ -314,7 +314,7 @@ public class DesignerTests
         Assert.Empty(Host.errors);
     }
 
-    // ---------------------------------------------------------------- 3. saving a design
+    // ---------------------------------------------------------------- saving a design
 
     [Fact]
     public void SalvarEscenaYSolucionEnElDispositivoSeLeenIgual()
@@ -428,7 +428,7 @@ public class DesignerTests
         });
     }
 
-    // ---------------------------------------------------------------- 4. drags in the designer
+    // ---------------------------------------------------------------- drags in the designer
 
     /// <summary>The board seen from above (camera 200 up, looking down), with Map cells along x at z 0; Pantalla(x, z, 100) aims at (x, z).</summary>
     static void Tablero(params float[] casillas)
@@ -528,7 +528,7 @@ public class DesignerTests
         Cerca(new Vector3(limite, 0, 0), arrastre.planoGuia.transform.position);
     }
 
-    // ---------------------------------------------------------------- 5. placement preview
+    // ---------------------------------------------------------------- placement preview
 
     [Fact]
     public void PlaygroundSigueAlPunteroSeTineSegunElSueloYSeFijaOSeQuita()

@@ -177,7 +177,7 @@ public class LevelPlayTests
         }
     }
 
-    // ---- job 1: load a level or its solution ----
+    // ---- load a level or its solution ----
 
     [Theory]
     [InlineData(1, 0, 0f)]    // level 1
@@ -282,7 +282,7 @@ public class LevelPlayTests
         Assert.True(ControladorJuego.piezasMovibles);
     }
 
-    // ---- job 2: finish a level ----
+    // ---- finish a level ----
 
     static GameObject NivelConCubeta(int nivel, int requeridas, out GameObject completo)
     {
@@ -425,7 +425,7 @@ public class LevelPlayTests
         Assert.Empty(Host.errors);
     }
 
-    // ---- job 5: dress the pieces ----
+    // ---- dress the pieces ----
 
     [Fact]
     public void UnaPiezaFijaSeVisteYSoloSusLadosAbiertosTomanAgua()
@@ -507,7 +507,7 @@ public class LevelPlayTests
         Assert.Empty(Host.errors);
     }
 
-    // ---- job 6: level labels ----
+    // ---- level labels ----
 
     [Fact]
     public void LasEtiquetasDicenElPaqueteYElNivelDentroDeEl()

@@ -136,7 +136,7 @@ public class MenuTests
         return new PurchaseEventArgs(new Product(new ProductDefinition(producto, tipo), "1"));
     }
 
-    // ---------- 1. settings ----------
+    // ---------- settings ----------
 
     [Fact]
     public void Ajustes_CarganLosVolumenesYUnCambioLoGuardaYLoAplicaLaMusica()
@@ -186,7 +186,7 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
-    // ---------- 2. store, 3. purchases ----------
+    // ---------- store, purchases ----------
 
     [Fact]
     public void Tienda_DesdeAjustesBloqueaLoCompradoYVuelveAAjustes()
@@ -377,7 +377,7 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
-    // ---------- 4. level select and its panels ----------
+    // ---------- level select and its panels ----------
 
     static SelectLevel1 Seleccion()
     {
@@ -554,7 +554,7 @@ public class MenuTests
         Assert.Equal(-400f, swipe.paneles.position.x, 1);
     }
 
-    // ---------- 5. music and sounds ----------
+    // ---------- music and sounds ----------
 
     [Fact]
     public void Musica0_UnaSolaEntreEscenasConSusVolumenesYSeVaEnUnNivel()
@@ -626,7 +626,7 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
-    // ---------- 6. ads ----------
+    // ---------- ads ----------
 
     /// <summary>The ad service's callbacks hooked by earlier tests' scenes are dropped, and the cached ads with them.</summary>
     static InicializarInterstitialAdcolony AnunciosAdColony(int red, int redPremio)
@@ -768,7 +768,7 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
-    // ---------- 7. scene changes ----------
+    // ---------- scene changes ----------
 
     [Fact]
     public void CambioDeEscena_ElBotonStartFundeCargaLaEscenaYElFundidoSeVa()
@@ -808,7 +808,7 @@ public class MenuTests
         Assert.Empty(Host.errors);
     }
 
-    // ---------- 8. small UI scripts ----------
+    // ---------- small UI scripts ----------
 
     [Fact]
     public void ScriptsDeUI_EscribenSusTextosYMuestranLosBotones()

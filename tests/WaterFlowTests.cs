@@ -139,7 +139,7 @@ public class WaterFlowTests
 		Assert.Equal(esperado.z, real.z, 3);
 	}
 
-	// ---- job: the older basins ----
+	// ---- the older basins ----
 
 	[Theory]
 	[InlineData(typeof(FuenteCubeta))]
@@ -388,7 +388,7 @@ public class WaterFlowTests
 		Assert.Equal(new[] { "prefabAgua2(Clone)", "prefabFuente2(Clone)" }, Clones(cubeta).OrderBy(n => n));
 	}
 
-	// ---- job: cascades and fountain tops ----
+	// ---- cascades and fountain tops ----
 
 	[Theory]
 	[InlineData(typeof(CascadaTest), "prefabCas3_1")]
@@ -537,7 +537,7 @@ public class WaterFlowTests
 		Assert.Empty(Clones(uno));
 	}
 
-	// ---- job: the tap ----
+	// ---- the tap ----
 
 	[Fact]
 	public void GrifoAbreElPrimerLadoConAguaBloqueaLosDemasYSeApagaSinAgua()
@@ -568,7 +568,7 @@ public class WaterFlowTests
 			o => Assert.False(o.activeSelf));
 	}
 
-	// ---- job: water surfaces ----
+	// ---- water surfaces ----
 
 	static T Superficie<T>() where T : MonoBehaviour
 	{
