@@ -443,8 +443,8 @@ public class FuenteTest1 : MonoBehaviour
             // The fill counts as finished only here, so a differently colored block that arrives
             // earlier takes the delayed union path.
             agscr.llenadoTerminado = true;
-            // a counts the spheres switched on but is not read afterwards.
-            int a = 0;
+            // numEsferas counts the spheres switched on but is not read afterwards.
+            int numEsferas = 0;
             if (esf1)
             {
                 // Each output sphere takes the color tag so the next fountain it reaches reads
@@ -452,35 +452,35 @@ public class FuenteTest1 : MonoBehaviour
                 esfera1.gameObject.tag = tagName;                
                 esfera1.SetActive(true);
                 esf1Activada = true;
-                a++;
+                numEsferas++;
             }
             if (esf2)
             {
                 esfera2.gameObject.tag = tagName;                
                 esfera2.SetActive(true);
                 esf2Activada = true;
-                a++;
+                numEsferas++;
             }
             if (esf3)
             {
                 esfera3.gameObject.tag = tagName;                
                 esfera3.SetActive(true);
                 esf3Activada = true;
-                a++;
+                numEsferas++;
             }
             if (esf4)
             {
                 esfera4.gameObject.tag = tagName;                
                 esfera4.SetActive(true);
                 esf4Activada = true;
-                a++;
+                numEsferas++;
             }
             if (esf6)
             {
                 esfera6.gameObject.tag = tagName;                
                 esfera6.SetActive(true);
                 esf6Activada = true;
-                a++;
+                numEsferas++;
             }
             if (activar)
             {
