@@ -1082,41 +1082,41 @@ public class FuenteTest3 : MonoBehaviour
             doTratarColores(); doTratarDirecciones();
             if (creaAgua)
             {
-                float posY = 3.28f; float tcaY = 2.8f; float tcaZ = 3.09f; float rotar = 2f; float pos = 14.8f; float scaleX = 3f;
+                float posY = 3.28f; float scaleZ = 2.8f; float scaleX = 3.09f; float rotar = 2f; float pos = 14.8f; float scaleY = 3f;
                 if (origen == 1)
                 {
                     Agua4 = Instantiate(prefabAguaB, new Vector3(-pos, -posY, 0f), Quaternion.Euler(rotar, -90f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(-pos, -posY, 0);
-                    Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
+                    Agua4.transform.localScale = new Vector3(scaleX, scaleY, scaleZ);
                 }
                 if (origen == 2)
                 {
                     Agua4 = Instantiate(prefabAguaB, new Vector3(-0f, -posY, pos), Quaternion.Euler(rotar, 0f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(0, -posY, pos);
-                    Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
+                    Agua4.transform.localScale = new Vector3(scaleX, scaleY, scaleZ);
                 }
                 if (origen == 3)
                 {
                     Agua4 = Instantiate(prefabAguaB, new Vector3(pos, -posY, 0f), Quaternion.Euler(rotar, 90f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(pos, -posY, 0);
-                    Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
+                    Agua4.transform.localScale = new Vector3(scaleX, scaleY, scaleZ);
                 }
                 if (origen == 4)
                 {
                     Agua4 = Instantiate(prefabAguaB, new Vector3(0f, -posY, -pos), Quaternion.Euler(rotar, 180f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(0, -posY, -pos);
-                    Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
+                    Agua4.transform.localScale = new Vector3(scaleX, scaleY, scaleZ);
                 }
                 if (origen == 5)
                 {
                     Agua4 = Instantiate(prefabAguaB, new Vector3(-pos, -posY, 0f), Quaternion.Euler(rotar, -90f, 0f));
                     Agua4.transform.parent = gameObject.transform;
                     Agua4.transform.localPosition = new Vector3(-pos, -posY, 0);
-                    Agua4.transform.localScale = new Vector3(tcaZ, scaleX, tcaY);
+                    Agua4.transform.localScale = new Vector3(scaleX, scaleY, scaleZ);
                 }
 
                 creaAgua = false;
