@@ -123,8 +123,7 @@ public class SaveLoadManagerDesign : MonoBehaviour
                     contadorFuentes++;
                 }
                 int i = 0;
-                GameObject[] array = prefabPiezas;
-                foreach (GameObject item in array)
+                foreach (GameObject item in prefabPiezas)
                 {
                     // Saved names are scene object names such as a prefab name followed by
                     // (Clone), so Contains finds the prefab; every prefab whose name is a
@@ -183,8 +182,7 @@ public class SaveLoadManagerDesign : MonoBehaviour
                     contadorFuentes++;
                 }
                 int i = 0;
-                GameObject[] array = prefabPiezas;
-                foreach (GameObject item in array)
+                foreach (GameObject item in prefabPiezas)
                 {
                     if (prefabPieza.Contains(prefabPiezas[i].name))
                     {
@@ -230,8 +228,7 @@ public class SaveLoadManagerDesign : MonoBehaviour
         respawns = GameObject.FindGameObjectsWithTag("Pieza");
         Save save = new Save();
         int i = 0;
-        GameObject[] array = respawns;
-        foreach (GameObject gameObject in array)
+        foreach (GameObject gameObject in respawns)
         {
             save.pieza.Add(gameObject.transform.name);
             save.positionx.Add(gameObject.transform.position.x);
