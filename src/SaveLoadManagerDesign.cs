@@ -132,10 +132,10 @@ public class SaveLoadManagerDesign : MonoBehaviour
                     if (prefabPieza.Contains(prefabPiezas[i].name))
                     {
                         prefabPieza1 = item;
-                        GameObject test = Object.Instantiate(prefabPieza1, new Vector3(posX, posY, posZ), Quaternion.identity);
+                        GameObject piezaNueva = Object.Instantiate(prefabPieza1, new Vector3(posX, posY, posZ), Quaternion.identity);
                         if (esPiezaFija == "Y")
                         {
-                            doFijarPieza(test);
+                            doFijarPieza(piezaNueva);
                         }
                     }
                     i++;
@@ -187,10 +187,10 @@ public class SaveLoadManagerDesign : MonoBehaviour
                     if (prefabPieza.Contains(prefabPiezas[i].name))
                     {
                         prefabPieza1 = item;
-                        GameObject test = Object.Instantiate(prefabPieza1, new Vector3(posX, posY, posZ), Quaternion.identity);
+                        GameObject piezaNueva = Object.Instantiate(prefabPieza1, new Vector3(posX, posY, posZ), Quaternion.identity);
                         if (esPiezaFija == "Y")
                         {
-                            doFijarPieza(test);
+                            doFijarPieza(piezaNueva);
                         }
                     }
                     i++;
@@ -199,20 +199,20 @@ public class SaveLoadManagerDesign : MonoBehaviour
         }
     }
 
-    private void doFijarPieza(GameObject test)
+    private void doFijarPieza(GameObject pieza)
     {
         // GetComponent returns null when the component is absent, so the property access throws
         // and the code falls back to ControlFijo; a piece with neither stays unfixed.
         try
         {
-            ControlPieza controlPieza = test.GetComponent<ControlPieza>();
+            ControlPieza controlPieza = pieza.GetComponent<ControlPieza>();
             controlPieza.esPiezaFija = true;
         }
         catch
         {
             try
             {
-                ControlFijo controlFijo = test.GetComponent<ControlFijo>();
+                ControlFijo controlFijo = pieza.GetComponent<ControlFijo>();
                 controlFijo.esPiezaFija = true;
             }
             catch
@@ -228,18 +228,18 @@ public class SaveLoadManagerDesign : MonoBehaviour
         respawns = GameObject.FindGameObjectsWithTag("Pieza");
         Save save = new Save();
         int i = 0;
-        foreach (GameObject gameObject in respawns)
+        foreach (GameObject pieza in respawns)
         {
-            save.pieza.Add(gameObject.transform.name);
-            save.positionx.Add(gameObject.transform.position.x);
-            save.positiony.Add(gameObject.transform.position.y);
-            save.positionz.Add(gameObject.transform.position.z);
+            save.pieza.Add(pieza.transform.name);
+            save.positionx.Add(pieza.transform.position.x);
+            save.positiony.Add(pieza.transform.position.y);
+            save.positionz.Add(pieza.transform.position.z);
             string pieceIsFixed = "N";
             // ControlPieza is read, then ControlFijo, as the loaders set them; objects with neither
             // are saved as N.
             try
             {
-                ControlPieza controlPieza = gameObject.GetComponent<ControlPieza>();
+                ControlPieza controlPieza = pieza.GetComponent<ControlPieza>();
                 if (controlPieza.esPiezaFija)
                 {
                     pieceIsFixed = "Y";
@@ -249,7 +249,7 @@ public class SaveLoadManagerDesign : MonoBehaviour
             {
                 try
                 {
-                    ControlFijo controlFijo = gameObject.GetComponent<ControlFijo>();
+                    ControlFijo controlFijo = pieza.GetComponent<ControlFijo>();
                     if (controlFijo.esPiezaFija)
                     {
                         pieceIsFixed = "Y";
