@@ -555,13 +555,13 @@ public class UIManagerScriptDesign : MonoBehaviour
     {
 
         nombrePieza = pieza;
-        int num = 0;
+        int i = 0;
         foreach (GameObject pieza1 in prefabPiezas)
         {
 
-            // prefabPiezas[num] is the same element as pieza1, since num advances once per
+            // prefabPiezas[i] is the same element as pieza1, since i advances once per
             // iteration.
-            if (nombrePieza.Contains(prefabPiezas[num].name))
+            if (nombrePieza.Contains(prefabPiezas[i].name))
             {
                 prefabPieza1 = pieza1;
                 GameObject objetoNuevo;
@@ -861,7 +861,7 @@ public class UIManagerScriptDesign : MonoBehaviour
                 }
             }
 
-            num++;
+            i++;
         }
         numCol = 0;
 
