@@ -100,8 +100,8 @@ public class MoveBloqueDesign : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
           
-            RaycastHit kk;
-            getTarget = ReturnClickedObject(out kk);
+            RaycastHit hitClic;
+            getTarget = ReturnClickedObject(out hitClic);
             if (getTarget != null)
             {
                 faseA = true;
