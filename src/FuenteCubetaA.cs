@@ -70,10 +70,10 @@ public class FuenteCubetaA : MonoBehaviour {
 
 	void Update () {
 		// An object disabled while inside the trigger fires no OnTriggerExit, so Update runs the
-		// same teardown through test() once the tracked object goes inactive.
+		// same teardown through doExit() once the tracked object goes inactive.
 		if (triggered && !otherObject.activeSelf)
 		{
-			test();
+			doExit();
 			triggered=false;
 		}
 
@@ -189,7 +189,7 @@ public class FuenteCubetaA : MonoBehaviour {
 	/// Same teardown as the matching branch of OnTriggerExit, used when the object is disabled
 	/// instead of leaving.
 	/// </summary>
-	void test() {
+	void doExit() {
 		if (activarFuente){
 			Destroy (Agua1);
 			Destroy (Agua2);}

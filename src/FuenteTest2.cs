@@ -63,7 +63,7 @@ public class FuenteTest2 : MonoBehaviour {
         // every frame.
         if (triggered && otherObject != null && !otherObject.activeSelf)
         {
-            test();
+            doExit();
             triggered = false;
         }
         // Deferred start: another fountain's outlet held hayOrigen when the object entered, so the
@@ -214,7 +214,7 @@ public class FuenteTest2 : MonoBehaviour {
     /// Same teardown as OnTriggerExit, used when the object inside was deactivated instead of
     /// leaving; keep both in step when changing either.
     /// </summary>
-    void test()
+    void doExit()
     {
         if (activarFuente)
         {
