@@ -209,7 +209,7 @@ public class FuenteCubeta : MonoBehaviour {
 
 	void doActivarEsfera()
 	{
-		int fact = 0;
+		int contador = 0;
 		if (esf1)
 		{
 			esfera1.gameObject.tag = tagName;
@@ -225,7 +225,7 @@ public class FuenteCubeta : MonoBehaviour {
 				esfera1.GetComponent<Renderer>().material = materialRojo;
 			}
 			esf1Activada = true;
-			fact++;
+			contador++;
 		}
 		if (esf2)
 		{
@@ -240,7 +240,7 @@ public class FuenteCubeta : MonoBehaviour {
 				esfera2.GetComponent<Renderer>().material = materialRojo;
 			}
 			esf2Activada = true;
-			fact++;
+			contador++;
 		}
 		if (esf3)
 		{
@@ -255,7 +255,7 @@ public class FuenteCubeta : MonoBehaviour {
 				esfera3.GetComponent<Renderer>().material = materialRojo;
 			}
 			esf3Activada = true;
-			fact++;
+			contador++;
 		}
 		if (esf4)
 		{
@@ -270,7 +270,7 @@ public class FuenteCubeta : MonoBehaviour {
 				esfera4.GetComponent<Renderer>().material = materialRojo;
 			}
 			esf4Activada = true;
-			fact++;
+			contador++;
 		}
 		// activar is false if the object left during the espera delay; the spheres are then moved
 		// and recoloured, but their cascades stay off.

@@ -219,7 +219,7 @@ public class FuenteCubetaA : MonoBehaviour {
 		// triggered may have been cleared during the espera delay, in which case nothing lights
 		// up.
 		if (triggered) {
-		int g=0;
+		int contador=0;
 		if (esf1) { esfera1.gameObject.tag=tagName;
 			esfera1.SetActive(true);
 			if (tagName=="color1") {
@@ -232,7 +232,7 @@ public class FuenteCubetaA : MonoBehaviour {
 				esfera1.GetComponent<Renderer>().material=materialAzul;
 			}
 			esf1Activada=true;				
-			g++;
+			contador++;
 		}
 		if (esf2) { esfera2.gameObject.tag=tagName;
 			esfera2.SetActive(true);
@@ -246,7 +246,7 @@ public class FuenteCubetaA : MonoBehaviour {
 				esfera2.GetComponent<Renderer>().material=materialAzul;
 			}
 			esf2Activada=true;
-			g++;
+			contador++;
 		}
 		if (esf3) {	esfera3.gameObject.tag=tagName;
 			esfera3.SetActive(true);
@@ -260,7 +260,7 @@ public class FuenteCubetaA : MonoBehaviour {
 				esfera3.GetComponent<Renderer>().material=materialAzul;
 			}
 			esf3Activada=true;
-			g++;
+			contador++;
 		}
 		if (esf4) {	esfera4.gameObject.tag=tagName;
 			esfera4.SetActive(true);
@@ -274,7 +274,7 @@ public class FuenteCubetaA : MonoBehaviour {
 				esfera4.GetComponent<Renderer>().material=materialAzul;
 			}
 			esf4Activada=true;
-			g++;
+			contador++;
 		}
 
 		// Waterfalls start only if the object is still inside (activar is cleared on exit).

@@ -372,26 +372,26 @@ public class FuenteCubetaB : MonoBehaviour {
 			// Marks filling finished for the shared controller only if the object is still present
 			// after espera.
 			agscr.llenadoTerminado=true;
-		int g=0;
+		int numEsferas=0;
 		if (esf1) { esfera1.gameObject.tag=tagName;
 			esfera1.SetActive(true);
 			esf1Activada=true;				
-			g++;
+			numEsferas++;
 		}
 		if (esf2) { esfera2.gameObject.tag=tagName;
 			esfera2.SetActive(true);
 			esf2Activada=true;
-			g++;
+			numEsferas++;
 		}
 		if (esf3) {	esfera3.gameObject.tag=tagName;
 			esfera3.SetActive(true);
 			esf3Activada=true;
-			g++;
+			numEsferas++;
 		}
 		if (esf4) {	esfera4.gameObject.tag=tagName;
 			esfera4.SetActive(true);
 			esf4Activada=true;
-			g++;
+			numEsferas++;
 		}
 
 		if (activar) {doActivarCascada();}}
