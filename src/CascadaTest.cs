@@ -407,7 +407,7 @@ public class CascadaTest : MonoBehaviour {
         float varYEsfera = 0.0f;
         // Linear for levels 1 to 3, e.g. altura 2 gives 0.35-1.52 = -1.17; levels 4 and 5 use
         // fixed values instead.
-        float var_desplaz = (0.35f-(float)altura*0.76f);
+        float var_desplaz = (0.35f-altura*0.76f);
         if (altura == 1) varYEsfera = 1.8f;
         if (altura == 2) varYEsfera = 1.88f;
         if (altura == 3) varYEsfera = 1.9f;
