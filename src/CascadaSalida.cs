@@ -138,7 +138,7 @@ public class CascadaSalida : MonoBehaviour {
 			float var_y=-1.76f;
 			// Sphere drops 0.8 per level below level 1: altura 2 gives -0.8-0.8 = -1.6.
 			vary_esfera=-0.8f-0.8f*(altura-1.0f);
-			cascada = Instantiate(prefabCascada, new Vector3(2.19f, -1.76f, var_z), Quaternion.Euler(0,var_rota,0));
+			cascada = Instantiate(prefabCascada, new Vector3(2.19f, var_y, var_z), Quaternion.Euler(0,var_rota,0));
 			cascada.transform.parent=transform;
 			cascada.transform.localPosition=new Vector3(2.19f,var_y,var_z);
 			cascada.transform.localScale = new Vector3 (0.25f, 0.24f, 0.17f);
