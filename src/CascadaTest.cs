@@ -404,39 +404,39 @@ public class CascadaTest : MonoBehaviour {
     }
     void doActivarEsferaFiltrante()
     {
-        float varYEsfera = 0.0f;
+        float varXEsfera = 0.0f;
         // Linear for levels 1 to 3, e.g. altura 2 gives 0.35-1.52 = -1.17; levels 4 and 5 use
         // fixed values instead.
         float var_desplaz = (0.35f-altura*0.76f);
-        if (altura == 1) varYEsfera = 1.8f;
-        if (altura == 2) varYEsfera = 1.88f;
-        if (altura == 3) varYEsfera = 1.9f;
+        if (altura == 1) varXEsfera = 1.8f;
+        if (altura == 2) varXEsfera = 1.88f;
+        if (altura == 3) varXEsfera = 1.9f;
         if (altura == 4)
         {
-            varYEsfera = 1.972f;
+            varXEsfera = 1.972f;
             var_desplaz = -2.706f;
         }
         if (altura == 5)
         {
-            varYEsfera = 2.063f;
+            varXEsfera = 2.063f;
             var_desplaz = -3.473f;
         }
         if (cascada1)
         {
-            esferaFiltrante.transform.localPosition = new Vector3(-varYEsfera, var_desplaz, 0);
+            esferaFiltrante.transform.localPosition = new Vector3(-varXEsfera, var_desplaz, 0);
         }
         if (cascada2)
         {
-            esferaFiltrante.transform.localPosition = new Vector3(0, var_desplaz, varYEsfera);
+            esferaFiltrante.transform.localPosition = new Vector3(0, var_desplaz, varXEsfera);
         }
         
         if (cascada3)
         {
-            esferaFiltrante.transform.localPosition = new Vector3(varYEsfera, var_desplaz, 0);
+            esferaFiltrante.transform.localPosition = new Vector3(varXEsfera, var_desplaz, 0);
         }
         if (cascada4)
         {
-            esferaFiltrante.transform.localPosition = new Vector3(0, var_desplaz, -varYEsfera);
+            esferaFiltrante.transform.localPosition = new Vector3(0, var_desplaz, -varXEsfera);
         }
         esferaFiltrante.SetActive(true);
     }
