@@ -174,12 +174,12 @@ public class CascadaTest4 : MonoBehaviour
     {
         if (instanciar)
         {
-            float variable = 0;
+            float var_y = 0;
             float varScaley = 0;
 
             // One unit lower for each level of height: height 1 gives -0.57 and height 4 gives
             // -3.57.
-            variable = -0.57f - (altura - 1);
+            var_y = -0.57f - (altura - 1);
 
             // The Y scale grows by 0.15 per level: height 1 gives 0.07 and height 4 gives 0.52.
             varScaley = 0.07f + (altura - 1) * (0.15f);
@@ -188,7 +188,7 @@ public class CascadaTest4 : MonoBehaviour
 
             cascada = Instantiate(prefabCascada, new Vector3(var_x, -1.5f, var_z), Quaternion.Euler(0, var_rota, 0));
             cascada.transform.parent = transform;
-            cascada.transform.localPosition = new Vector3(var_x, variable, var_z);
+            cascada.transform.localPosition = new Vector3(var_x, var_y, var_z);
             cascada.transform.localScale = new Vector3(0.3f, varScaley, 0.2f);
 
             esferaSalida.SetActive(true);
