@@ -394,16 +394,16 @@ public class CascadaTest2 : MonoBehaviour
     private void doCheckSuelo()
     {
         Collider[] colliders = Physics.OverlapSphere(vector2, sphereRadius, mascaraSuelo);
-        bool check = false;
+        bool esMap1 = false;
         for (int i = 0; i < colliders.Length; i++)
         {
             if (colliders[i].tag == "Map1")
             {
-                check = true;
+                esMap1 = true;
             }
         }
 
-        if (check)
+        if (esMap1)
         {
             doActivarEsferaFiltrante();
 
