@@ -274,9 +274,9 @@ public class MoveBloque : MonoBehaviour
         contadorFijar = 0;
 
 
-        RaycastHit kk;
+        RaycastHit hitClic;
 
-        getTarget = ReturnClickedObject(out kk);
+        getTarget = ReturnClickedObject(out hitClic);
         if (getTarget != null)
         {
             // The guide plane sits 4.2 below the block's parent. doEnd adds the same 4.2 back, so
