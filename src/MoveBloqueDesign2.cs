@@ -16,11 +16,11 @@ public class MoveBloqueDesign2 : MonoBehaviour
     /// </summary>
     public static bool parada;
 
-    public float smoothSpeed;
+    public float smoothSpeed = 10.5f;
 
-    public float smoothSpeed1;
+    public float smoothSpeed1 = 2.4f;
 
-    public LayerMask mask;
+    public LayerMask mask = -1;
 
     public GameObject getTarget;
 
@@ -118,9 +118,9 @@ public class MoveBloqueDesign2 : MonoBehaviour
     /// Pixel offset added to the mouse position before the drag ray is cast; by default it moves
     /// the aim point 20 pixels left and 20 up.
     /// </summary>
-    public float varx;
+    public float varx = -20f;
 
-    public float vary;
+    public float vary = 20f;
 
     private float variablex;
 
@@ -134,7 +134,7 @@ public class MoveBloqueDesign2 : MonoBehaviour
 
     public float subeRayo;
 
-    public float sphereRadius;
+    public float sphereRadius = 1f;
 
     public float ratonx;
 
@@ -212,16 +212,6 @@ public class MoveBloqueDesign2 : MonoBehaviour
     private Vector3 puntoFinal;
 
     public int contadorFijar;
-
-    public MoveBloqueDesign2()
-    {
-        smoothSpeed = 10.5f;
-        smoothSpeed1 = 2.4f;
-        mask = -1;
-        varx = -20f;
-        vary = 20f;
-        sphereRadius = 1f;
-    }
 
     private void Start()
     {

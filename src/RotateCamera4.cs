@@ -10,15 +10,9 @@ public class RotateCamera4 : MonoBehaviour
 
     public float currentRotationAngle;
 
-    public float speed;
+    public float speed = 0.1f;
 
-    public bool check;
-
-    public RotateCamera4()
-    {
-        speed = 0.1f;
-        check = true;
-    }
+    public bool check = true;
 
     private void Start()
     {
@@ -70,6 +64,6 @@ public class RotateCamera4 : MonoBehaviour
         // With the default speed 0.1 at 60 frames per second, each frame closes only about 0.17
         // percent of the remaining angle.
         currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, speed * Time.deltaTime);
-        base.transform.rotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
+        transform.rotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
     }
 }
