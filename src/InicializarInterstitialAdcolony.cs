@@ -44,11 +44,11 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
     /// </summary>
     public static bool IsAdAvailable0;
 
-    public string appId;
+    public string appId = "YOUR_ADCOLONY_APP_ID";
 
-    public string zoneId1;
+    public string zoneId1 = "YOUR_ADCOLONY_INTERSTITIAL_ZONE_ID";
 
-    public string zoneId2;
+    public string zoneId2 = "YOUR_ADCOLONY_REWARDED_ZONE_ID";
 
     public Text label1;
 
@@ -93,13 +93,6 @@ public class InicializarInterstitialAdcolony : MonoBehaviour
     private Action<AdColony.InterstitialAd> closedHandler;
 
     private Action<string, bool, string, int> rewardHandler;
-
-    public InicializarInterstitialAdcolony()
-    {
-        appId = "YOUR_ADCOLONY_APP_ID";
-        zoneId1 = "YOUR_ADCOLONY_INTERSTITIAL_ZONE_ID";
-        zoneId2 = "YOUR_ADCOLONY_REWARDED_ZONE_ID";
-    }
 
     private void Start()
     {
