@@ -1,15 +1,10 @@
 /*
- * Neither the empty constructor nor PrintEvent does anything, so calling PrintEvent has no effect.
+ * PrintEvent does nothing, so calling it has no effect.
  */
 using UnityEngine;
 
 public class ExampleClass : MonoBehaviour
 {
-    public ExampleClass()
-    {
-
-    }
-
     public void PrintEvent(string s)
     {
     }
